@@ -1,0 +1,111 @@
+using System.Data.SqlClient;
+using System.Windows;
+using System.Windows.Threading;
+using System.Windows.Controls;
+using System.Windows.Data;
+using uCoreSqlServerWpfSec;
+using xDatos;
+using ERP.LANNOBEX.Clase.Maestros;
+using xCore;
+using ERP.Clase.Maestros;
+using ERP.Clase.Base;
+
+namespace ERP.LANNOBEX.Clase
+{
+    /// <summary>
+    /// Search screen for attendance records; rows are built from each reader row by the grid class,
+    /// and the grid shows date, DNI and dependant.
+    /// </summary>
+    public class cuAlumnoAsistencia_BusquedaBasica : xCore.cBusqueda<cuAlumnoAsistencia_GridClass>
+    {
+        public cuAlumnoAsistencia_BusquedaBasica(ref System.Windows.Controls.DataGrid dataGridBusqueda_)
+            : base(ref dataGridBusqueda_)
+        {
+            // Factor 4 scales every column width below, so the date column is 4 * 8 = 32 units
+            // wide.
+            dataGridAdjust(ref dataGridBusqueda_, 4);
+        }
+
+        public override void dataGridAdjust(ref System.Windows.Controls.DataGrid grid, int factor)
+        {
+            grid.AutoGenerateColumns = false;
+
+            DataGridTextColumn columnaTexto = new DataGridTextColumn();
+            DataGridCheckBoxColumn columnaBooleano = new DataGridCheckBoxColumn();
+
+
+            // 0... fecha
+            columnaTexto = new DataGridTextColumn();
+            columnaTexto.Header = "Fecha";
+            columnaTexto.Width = factor*8;
+            columnaTexto.Binding = new Binding("fechaHora");
+            // The date column shows minutes but no seconds, for example 2024-03-05 14:30.
+            columnaTexto.Binding.StringFormat = "yyyy-MM-dd HH:mm";
+            grid.Columns.Add(columnaTexto);
+
+            // 1... dniDependiente
+            columnaTexto = new DataGridTextColumn();
+            columnaTexto.Header = "DNI";
+            columnaTexto.Width = factor * 20;
+            columnaTexto.IsReadOnly = true;
+            columnaTexto.Binding = new Binding("dniDependiente");
+            grid.Columns.Add(columnaTexto);
+
+            // 2... datosDependiente
+            columnaTexto = new DataGridTextColumn();
+            columnaTexto.Header = "Dependiente";
+            columnaTexto.Width = factor * 50;
+            columnaTexto.IsReadOnly = true;
+            columnaTexto.Binding = new Binding("datosDependiente");
+            grid.Columns.Add(columnaTexto);
+        }
+
+        /// <summary>
+        /// Rows reach the grid through ListaOrigen and ItemsSource, so this override only reports
+        /// success.
+        /// </summary>
+        public override uRetorno addGridRow(SqlDataReader reader)
+        {
+            uRetorno _retorno = new uRetorno(true);
+            return _retorno;
+        }
+
+        public override uRetorno makeSearch(string criterio)
+        {
+            // The list is cleared before the base search fills it, so a new search never adds to
+            // the rows of the last one.
+            ListaOrigen.Clear();
+            uRetorno retorno1 = base.makeSearch(criterio);
+            if (!retorno1.Correcto)
+            {
+                System.Windows.MessageBox.Show("Error en busqueda: " + retorno1.Mensaje, "Error", MessageBoxButton.OK, MessageBoxImage.Error);
+                return retorno1;
+            }
+
+            // Above 1000 matches the user may cancel; on No the grid keeps its old ItemsSource and
+            // success is still returned.
+            if (ListaOrigen.Count > 1000)
+            {
+                if (MessageBox.Show("Se encontraron " + ListaOrigen.Count.ToString() + " coincidencias, desea continuar?", "Atencion", MessageBoxButton.YesNo) == MessageBoxResult.No)
+                    return new uRetorno(true);
+            }
+
+            DataGridBusqueda.ItemsSource = ListaOrigen;
+            // Refresh is needed because ListaOrigen is the same list object after each search, so
+            // setting ItemsSource again may not redraw it.
+            DataGridBusqueda.Items.Refresh();
+
+            return new uRetorno(true);
+        }
+
+
+        public override uRetorno addItemToListaOrigen(ref SqlDataReader reader)
+        {
+            uRetorno _retorno = new uRetorno(true);
+            ListaOrigen.Add(new cuAlumnoAsistencia_GridClass(ref reader));
+
+            return _retorno;
+        }
+
+    }
+}
