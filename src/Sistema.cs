@@ -6,7 +6,6 @@ namespace ERP
     using System.Windows;
 
     using xCore;
-    using xClassLib;
     using ERP.LANNOBEX.Clase;
 
 
@@ -26,10 +25,10 @@ namespace ERP
         // configuración particular
         public static cConfigLANNOBEX moduleConfig = new cConfigLANNOBEX();
 
-        public static void inicializarSistema()
+        public static uRetorno inicializarSistema()
         {
             // cargar el dataset del sistema
-            cargar_ds();
+            return cargar_ds();
         }
 
 

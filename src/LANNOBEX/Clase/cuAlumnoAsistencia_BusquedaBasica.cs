@@ -3,12 +3,9 @@ using System.Windows;
 using System.Windows.Threading;
 using System.Windows.Controls;
 using System.Windows.Data;
-using uCoreSqlServerWpfSec;
-using xDatos;
 using ERP.LANNOBEX.Clase.Maestros;
 using xCore;
 using ERP.Clase.Maestros;
-using ERP.Clase.Base;
 
 namespace ERP.LANNOBEX.Clase
 {
@@ -24,6 +21,19 @@ namespace ERP.LANNOBEX.Clase
             // Factor 4 scales every column width below, so the date column is 4 * 8 = 32 units
             // wide.
             dataGridAdjust(ref dataGridBusqueda_, 4);
+
+            // criterio joins the person's id, DNI, surname and name with the entry's date.
+            SqlQuery =
+                "select acc.fechaHora, acc.idPersona, " +
+                " ltrim(rtrim(isnull(pers.dni,''))) as dniDependiente, " +
+                " ltrim(rtrim( ltrim(rtrim(isnull(pers.apellido, ''))) +' '+ ltrim(rtrim(isnull(pers.nombre,''))) )) as datosDependiente, " +
+                " ( cast(acc.idPersona as varchar) + ' ' + ltrim(rtrim(isnull(pers.dni,''))) + ' ' + " +
+                "   ltrim(rtrim(isnull(pers.apellido,''))) + ' ' + ltrim(rtrim(isnull(pers.nombre,''))) + ' ' + " +
+                "   convert(varchar, acc.fechaHora, 121) ) as criterio " +
+                " from AlumnoAccesos acc " +
+                " left outer join Persona pers on pers.id = acc.idPersona and pers.mandt = acc.mandt " +
+                " where acc.mandt = @mandt";
+            ParametrosQuery["@mandt"] = uSistema.coreConfig.Mandt;
         }
 
         public override void dataGridAdjust(ref System.Windows.Controls.DataGrid grid, int factor)

@@ -5,12 +5,9 @@ using System.Windows;
 using System.Windows.Threading;
 using System.Windows.Controls;
 using System.Windows.Data;
-using uCoreSqlServerWpfSec;
-using xDatos;
 using ERP.LANNOBEX.Clase.Maestros;
 using xCore;
 using ERP.Clase.Maestros;
-using ERP.Clase.Base;
 
 namespace ERP.LANNOBEX.Clase
 {

@@ -25,6 +25,7 @@ namespace ERP.LANNOBEX.Forms
             this.reportViewer1.Name = "reportViewer1";
             this.reportViewer1.Size = new System.Drawing.Size(972, 666);
             this.reportViewer1.TabIndex = 1;
+            this.reportViewer1.ReportError += new Microsoft.Reporting.WinForms.ReportErrorEventHandler(this.reportViewer1_ReportError);
             // 
             // fReportDesign
             // 

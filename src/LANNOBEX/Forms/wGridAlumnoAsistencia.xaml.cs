@@ -2,11 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
-using uCoreSqlServerWpfSec.Clases;
 using ERP.LANNOBEX.Clase;
 using System.Data.SqlClient;
-using xCore.WPF;
-using xCore.WPF.UserControls;
 
 namespace ERP.LANNOBEX.Forms {
     /// <summary>
@@ -17,6 +14,8 @@ namespace ERP.LANNOBEX.Forms {
         /// Exposed so callers can reach or replace the search object; replacing it does not rebind
         /// DelegadoMakeSearch, which keeps the original instance's makeSearch.
         /// </summary>
+        private Clase.cuAlumnoAsistencia_BusquedaBasica bBasica;
+
         public Clase.cuAlumnoAsistencia_BusquedaBasica BBasica {
             get { return bBasica; }
             set { bBasica = value; }

@@ -2,11 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
-using uCoreSqlServerWpfSec.Clases;
 using ERP.LANNOBEX.Clase;
 using System.Data.SqlClient;
-using xCore.WPF;
-using xCore.WPF.UserControls;
 using ERP.LANNOBEX.Clase.Maestros;
 
 namespace ERP.LANNOBEX.Forms {
@@ -14,6 +11,8 @@ namespace ERP.LANNOBEX.Forms {
     /// Interaction logic for wGridCobroPago.xaml
     /// </summary>
     public partial class wGridCobroPago : Window {
+        private Clase.cuAlumnoCobroCargo_BusquedaBasica bBasica;
+
         public Clase.cuAlumnoCobroCargo_BusquedaBasica BBasica {
             get { return bBasica; }
             set { bBasica = value; }

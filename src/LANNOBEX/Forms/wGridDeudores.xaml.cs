@@ -2,11 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
-using uCoreSqlServerWpfSec.Clases;
 using ERP.LANNOBEX.Clase;
 using System.Data.SqlClient;
-using xCore.WPF;
-using xCore.WPF.UserControls;
 using ERP.LANNOBEX.Clase.Maestros;
 
 namespace ERP.LANNOBEX.Forms {
@@ -14,6 +11,8 @@ namespace ERP.LANNOBEX.Forms {
     /// Interaction logic for wGridDeudores.xaml
     /// </summary>
     public partial class wGridDeudores : Window {
+        private Clase.cuAlumnoDeudor_BusquedaBasica bBasica;
+
         public Clase.cuAlumnoDeudor_BusquedaBasica BBasica {
             get { return bBasica; }
             set { bBasica = value; }

@@ -10,8 +10,6 @@ namespace LANNOBEX.Windows
 
 
     using xCore;
-    using xClassLib;
-    using xCoreSqlServerSec;
     using ERP.LANNOBEX.Clase;
     using LANNOBEX;
 
@@ -22,6 +20,8 @@ namespace LANNOBEX.Windows
     /// 
     public partial class wBusquedaAlumno : System.Windows.Window
     {
+        private cuAlumno_BusquedaBasica bBasica;
+
         public cuAlumno_BusquedaBasica BBasica
         {
             get { return bBasica; }

@@ -5,7 +5,7 @@ using System.Data.SqlClient;
 using System.Windows.Controls;
 using System.Windows.Data;
 using xCore;
-using cComun;
+using static ERP.cComun;
 
 
 
