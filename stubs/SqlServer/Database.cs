@@ -64,7 +64,7 @@ namespace SqlServerStandIn
                 return;
             // An identity column becomes SQLite's rowid alias; the table's key then stays unique.
             string sqlite = Regex.Replace(schema, @"(\w+)\s+bigint\s+IDENTITY\s*\(\s*1\s*,\s*1\s*\)\s+NOT\s+NULL", "$1 INTEGER PRIMARY KEY AUTOINCREMENT", RegexOptions.IgnoreCase);
-            sqlite = Regex.Replace(sqlite, @"(AUTOINCREMENT.*?)PRIMARY\s+KEY\s*\(", "$1UNIQUE (", RegexOptions.IgnoreCase | RegexOptions.Singleline);
+            sqlite = Regex.Replace(sqlite, @"(AUTOINCREMENT[^;]*?)PRIMARY\s+KEY\s*\(", "$1UNIQUE (", RegexOptions.IgnoreCase | RegexOptions.Singleline);
             using (Database db = new Database(file))
             {
                 db.Run("PRAGMA journal_mode = WAL");
