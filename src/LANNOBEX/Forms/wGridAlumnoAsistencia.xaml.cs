@@ -10,12 +10,12 @@ namespace ERP.LANNOBEX.Forms {
     /// Interaction logic for wGridAlumnoAsistencia.xaml
     /// </summary>
     public partial class wGridAlumnoAsistencia : Window {
+        private Clase.cuAlumnoAsistencia_BusquedaBasica bBasica;
+
         /// <summary>
         /// Exposed so callers can reach or replace the search object; replacing it does not rebind
         /// DelegadoMakeSearch, which keeps the original instance's makeSearch.
         /// </summary>
-        private Clase.cuAlumnoAsistencia_BusquedaBasica bBasica;
-
         public Clase.cuAlumnoAsistencia_BusquedaBasica BBasica {
             get { return bBasica; }
             set { bBasica = value; }
