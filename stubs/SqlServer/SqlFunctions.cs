@@ -13,7 +13,8 @@ namespace SqlServerStandIn
     public static class SqlFunctions
     {
         private const string DateFormat = "yyyy-MM-dd HH:mm:ss.fff";
-        private static readonly DateTime Base1900 = new DateTime(1900, 1, 1);
+        /// <summary>The date the number 0 stands for, in T-SQL and in TDS datetime values.</summary>
+        public static readonly DateTime Base1900 = new DateTime(1900, 1, 1);
         private static readonly Regex DatePattern = new Regex(@"^\d{4}-\d{2}-\d{2} \d{2}:\d{2}:\d{2}(\.\d+)?$");
 
         public static void Register(SqliteConnection cn)

@@ -21,7 +21,6 @@ namespace SqlServerStandIn
     public class TdsWriter
     {
         public static readonly byte[] Collation = { 0x09, 0x04, 0xD0, 0x00, 0x34 };
-        private static readonly DateTime Base1900 = new DateTime(1900, 1, 1);
         private readonly MemoryStream ms = new MemoryStream();
 
         public byte[] ToArray() { return ms.ToArray(); }
@@ -137,7 +136,7 @@ namespace SqlServerStandIn
                     DateTime? d = isNull ? null : SqlFunctions.ToDate(v);
                     if (d == null) { Byte(0); break; }
                     Byte(8);
-                    TimeSpan span = d.Value - Base1900;
+                    TimeSpan span = d.Value - SqlFunctions.Base1900;
                     Bytes(BitConverter.GetBytes((int)Math.Floor(span.TotalDays)));
                     Bytes(BitConverter.GetBytes((uint)Math.Round((span - TimeSpan.FromDays(Math.Floor(span.TotalDays))).TotalMilliseconds * 0.3)));
                     break;
@@ -170,7 +169,6 @@ namespace SqlServerStandIn
 
     public class TdsReader
     {
-        private static readonly DateTime Base1900 = new DateTime(1900, 1, 1);
         private readonly byte[] data;
         private int pos;
 
@@ -286,7 +284,7 @@ namespace SqlServerStandIn
         {
             int days = len == 8 ? Int() : UShort();
             long ticks = len == 8 ? (uint)Int() : UShort();
-            DateTime d = Base1900.AddDays(days);
+            DateTime d = SqlFunctions.Base1900.AddDays(days);
             d = len == 8 ? d.AddMilliseconds(Math.Round(ticks / 0.3)) : d.AddMinutes(ticks);
             return d;
         }
