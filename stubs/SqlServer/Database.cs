@@ -1,7 +1,8 @@
 // Stand-in for SQL Server: runs the T-SQL this project sends on SQLite (Microsoft.Data.Sqlite
 // does the storing and querying). It translates top N, isnull, WITH (NOLOCK), SCOPE_IDENTITY,
-// statements not split by ';', '+' that joins text, convert, DATEADD and DATEDIFF, and answers
-// with the column types of the schema in src/Datos/miniERP.sql.
+// statements not split by ';', '+' that joins text, convert, DATEADD, DATEDIFF and bare names in
+// ORDER BY that stand for a select-list column, and answers with the column types of the schema
+// in src/Datos/miniERP.sql.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -245,7 +246,39 @@ namespace SqlServerStandIn
             Match top = Regex.Match(sql, @"^\s*select\s+top\s+(\d+)\s+", RegexOptions.IgnoreCase);
             if (top.Success)
                 sql = "SELECT " + sql.Substring(top.Length) + " LIMIT " + top.Groups[1].Value;
-            return sql;
+            return OrderBySelectList(sql);
+        }
+
+        // T-SQL matches a bare name in the closing ORDER BY against the select list first, where
+        // `pers.id` answers to `id`; SQLite only against AS aliases, so such a name gets its column.
+        private static string OrderBySelectList(string sql)
+        {
+            Match order = Regex.Match(sql, @"\border\s+by\s+([\w.,\s]+)$", RegexOptions.IgnoreCase);
+            Match select = Regex.Match(sql, @"^\s*select\s", RegexOptions.IgnoreCase);
+            if (!order.Success || !select.Success)
+                return sql;
+            var columns = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+            int depth = 0, start = select.Length;
+            bool quoted = false;
+            for (int i = start; i < order.Index; i++)
+            {
+                if (sql[i] == '\'')
+                    quoted = !quoted;
+                else if (!quoted && (sql[i] == '(' || sql[i] == ')'))
+                    depth += sql[i] == '(' ? 1 : -1;
+                bool from = !quoted && depth == 0 && Regex.IsMatch(sql.Substring(i), @"^\s+from\b", RegexOptions.IgnoreCase);
+                if (!quoted && depth == 0 && (sql[i] == ',' || from))
+                {
+                    Match column = Regex.Match(sql.Substring(start, i - start), @"^\s*(\w+\.(\w+))\s*$");
+                    if (column.Success)
+                        columns[column.Groups[2].Value] = column.Groups[1].Value;
+                    start = i + 1;
+                    if (from)
+                        break;
+                }
+            }
+            return sql.Substring(0, order.Groups[1].Index) + Regex.Replace(order.Groups[1].Value, @"(?<=^|,\s*)(\w+)\b(?!\.)",
+                name => columns.TryGetValue(name.Value, out string column) ? column : name.Value);
         }
 
         private static string OutsideLiterals(string sql, Func<string, string> change)

@@ -78,13 +78,15 @@ namespace ERP.Tests
         }
 
         [Fact]
-        public void ListadoAlumnoAlfabetico_ListaPorNombre()
+        public void ListadosDeAlumnos_OrdenanPorNombreIdYPagador()
         {
-            ServidorSql.GuardarAlumno("Zapata", "Ines", 30, DateTime.Today, true);
+            ServidorSql.GuardarAlumno("Zapata", "Ines", 30, DateTime.Today, false);
             ServidorSql.GuardarAlumno("Abad", "Tomas", 30, DateTime.Today, true);
-            string[] nombres = Abierto(Program.crearInforme(new[] { "informe", "ListadoAlumnoAlfabetico" }),
+            Func<string, string[]> listado = modo => Abierto(Program.crearInforme(new[] { "informe", modo }),
                 visor => Datos(visor, "DataSet_ListadoAlumnos").Rows.Cast<DataRow>().Select(r => (string)r["nombreCompleto"]).ToArray());
-            Assert.Equal(new[] { "Abad Tomas", "Zapata Ines" }, nombres);
+            Assert.Equal(new[] { "Abad Tomas", "Zapata Ines" }, listado("ListadoAlumnoAlfabetico"));
+            Assert.Equal(new[] { "Zapata Ines", "Abad Tomas" }, listado("ListadoXid"));
+            Assert.Equal(new[] { "Zapata Ines", "Abad Tomas" }, listado("ListadoXpagador"));
         }
 
         [Fact]
