@@ -169,6 +169,7 @@ namespace SqlServerStandIn
     public static class TSql
     {
         private static readonly string[] Verbs = { "SELECT", "INSERT", "UPDATE", "DELETE" };
+        private static readonly Regex FromClause = new Regex(@"\G\s+from\b", RegexOptions.IgnoreCase);
 
         /// <summary>
         /// Splits a batch at ';' and where a new statement starts without one, as in
@@ -266,8 +267,9 @@ namespace SqlServerStandIn
                     quoted = !quoted;
                 else if (!quoted && (sql[i] == '(' || sql[i] == ')'))
                     depth += sql[i] == '(' ? 1 : -1;
-                bool from = !quoted && depth == 0 && Regex.IsMatch(sql.Substring(i), @"^\s+from\b", RegexOptions.IgnoreCase);
-                if (!quoted && depth == 0 && (sql[i] == ',' || from))
+                bool topLevel = !quoted && depth == 0;
+                bool from = topLevel && FromClause.IsMatch(sql, i);
+                if (topLevel && (sql[i] == ',' || from))
                 {
                     Match column = Regex.Match(sql.Substring(start, i - start), @"^\s*(\w+\.(\w+))\s*$");
                     if (column.Success)
