@@ -2,7 +2,7 @@
 // does the storing and querying). It translates top N, isnull, WITH (NOLOCK), SCOPE_IDENTITY,
 // statements not split by ';', '+' that joins text, convert, DATEADD, DATEDIFF and bare names in
 // ORDER BY that stand for a select-list column, and answers with the column types of the schema
-// in src/Datos/miniERP.sql.
+// in src/Datos/miniERP.sql. As SQL Server does, it refuses an INSERT that names an identity column.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -117,6 +117,12 @@ namespace SqlServerStandIn
 
         private void Statement(string sql, string original, Dictionary<string, object> parameters, TdsWriter w, byte doneToken, ushort more)
         {
+            // As in SQL Server, an identity column takes no value from an INSERT's column list.
+            Match insert = Regex.Match(original, @"^\s*insert\s+into\s+(\w+)\s*\(([^)]*)\)", RegexOptions.IgnoreCase);
+            Dictionary<string, ColumnType> target;
+            if (insert.Success && Schema.TryGetValue(insert.Groups[1].Value, out target)
+                && insert.Groups[2].Value.Split(',').Any(c => target.TryGetValue(c.Trim(), out ColumnType t) && t.Identity))
+                throw new InvalidOperationException("Cannot insert explicit value for identity column in table '" + insert.Groups[1].Value + "' when IDENTITY_INSERT is set to OFF.");
             SqliteCommand cmd = new SqliteCommand(sql, cn);
             foreach (KeyValuePair<string, object> p in parameters)
             {
