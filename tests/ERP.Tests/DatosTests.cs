@@ -63,6 +63,7 @@ namespace ERP.Tests
             cAlumno leido = cAlumno.Buscar(uSistema.coreConfig.Mandt, idPersona);
             Assert.Equal(55.5m, leido.tarifaMensual);
             Assert.Equal("cambio de tarifa", leido.observaciones);
+            Assert.Equal(idPersona + 1, cAlumno.devolverNuevoIdcAlumno(uSistema.coreConfig.Mandt, idPersona));
 
             cAlumno inexistente = new cAlumno(uSistema.coreConfig.Mandt, 999999);
             inexistente.fechaAlta = inexistente.fechaInicioActividad = DateTime.Today;
@@ -83,6 +84,14 @@ namespace ERP.Tests
             cAlumnoAccesos leido = cAlumnoAccesos.Buscar(uSistema.coreConfig.Mandt, acceso.id);
             Assert.Equal(new DateTime(2026, 3, 5, 14, 30, 0), leido.fechaHora);
             Assert.Equal(alumno.idPersona, leido.idPersona);
+            Assert.Equal(acceso.id + 1, cAlumnoAccesos.devolverNuevoIdcAlumnoAccesos(uSistema.coreConfig.Mandt, acceso.id));
+
+            // Every access of the mandt that is not in the array goes, whatever id is given.
+            cAlumnoAccesos[] conservar = { acceso };
+            Assert.True(cAlumnoAccesos.BorrarIdentityNotIN(ref conservar, uSistema.coreConfig.Mandt, acceso.id).Correcto);
+            Assert.Equal(new[] { acceso.id }, cAlumnoAccesos.BuscarMuchosSQL("SELECT * FROM AlumnoAccesos WHERE idPersona = " + alumno.idPersona).Select(a => a.id));
+            Assert.True(cAlumnoAccesos.Borrar(ref leido).Correcto);
+            Assert.False(cAlumnoAccesos.existe(uSistema.coreConfig.Mandt, acceso.id));
         }
 
         [Fact]
@@ -95,7 +104,11 @@ namespace ERP.Tests
                 cAlumnoCobroCargo cobro = new cAlumnoCobroCargo { fechaCobroCargo = DateTime.Today, idPersona = alumno.idPersona, tipoCobroCargo = "P", importeHaber = 10 };
                 Assert.True(cAlumnoCobroCargo.CrearModificarID(ref cobro).Correcto);
             }
-            Assert.Equal(3, cAlumnoCobroCargo.BuscarMuchosListByIdPersona(alumno.idPersona).Count);
+            cAlumnoCobroCargo nuevo = new cAlumnoCobroCargo { fechaCobroCargo = DateTime.Today, idPersona = alumno.idPersona, tipoCobroCargo = "P", importeHaber = 10 };
+            Assert.True(cAlumnoCobroCargo.CrearModificarDA(ref nuevo).Correcto);
+            List<cAlumnoCobroCargo> cobros = cAlumnoCobroCargo.BuscarMuchosListByIdPersona(alumno.idPersona);
+            Assert.Equal(4, cobros.Count);
+            Assert.Equal(cobros.Max(c => c.idCobroCargo) + 1, cAlumnoCobroCargo.devolverNuevoIdcAlumnoCobroCargo(uSistema.coreConfig.Mandt, cobros[0].idCobroCargo));
             Assert.True(cuAlumno.BorrarAlumno(uSistema.coreConfig.Mandt, alumno.idPersona).Correcto);
             Assert.Null(cAlumnoCobroCargo.BuscarMuchosListByIdPersona(alumno.idPersona));
             Assert.Null(cAlumnoAccesos.BuscarMuchosSQL("SELECT * FROM AlumnoAccesos WHERE idPersona = " + alumno.idPersona));
@@ -112,6 +125,7 @@ namespace ERP.Tests
             Assert.Equal(3, leida.idMensualidad);
             Assert.True(leida.pagado);
             Assert.Single(cAlumnoMensualidades.BuscarMuchos(777001));
+            Assert.Equal(777002, cAlumnoMensualidades.devolverNuevoIdcAlumnoMensualidades(5));
         }
 
         [Fact]

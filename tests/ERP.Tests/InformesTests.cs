@@ -92,13 +92,16 @@ namespace ERP.Tests
         [Fact]
         public void ListadoAlumnosCobrosXFechas_SoloLosCobrosDelPeriodo()
         {
-            cuAlumno alumno = ServidorSql.GuardarAlumno("Prieto", "Sara", 30, new DateTime(2026, 1, 1), true);
-            Pago(alumno.idPersona, new DateTime(2026, 2, 10, 18, 30, 0), 30);
+            cuAlumno alumno = ServidorSql.GuardarAlumno("Prieto", "Sara", 30, new DateTime(2026, 1, 1), false);
+            cuAlumno pagador = ServidorSql.GuardarAlumno("Prieto", "Luis", 30, new DateTime(2026, 1, 1), true);
+            cAlumnoCobroCargo pago = new cAlumnoCobroCargo { fechaCobroCargo = new DateTime(2026, 2, 10, 18, 30, 0), idPersona = alumno.idPersona, idPagador = pagador.idPersona, tipoCobroCargo = "P", importeHaber = 30 };
+            Assert.True(cAlumnoCobroCargo.CrearModificarID(ref pago).Correcto);
             Pago(alumno.idPersona, new DateTime(2026, 3, 1), 30);
             DataTable cobros = Abierto(Program.crearInforme(new[] { "informe", "ListadoAlumnosCobrosXFechas", "0", "2026-02-01", "2026-02-10" }),
                 visor => Datos(visor, "DataSet_ListadoAlumnoCobros"));
             Assert.Equal(new DateTime(2026, 2, 10, 18, 30, 0), cobros.Rows.Cast<DataRow>().Single()["fechaCobroCargo"]);
             Assert.Equal("Prieto Sara", cobros.Rows[0]["nombreDependiente"]);
+            Assert.Equal("Prieto Luis", cobros.Rows[0]["nombrePagador"]);
         }
 
         [Fact]

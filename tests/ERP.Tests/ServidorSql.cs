@@ -57,9 +57,12 @@ namespace ERP.Tests
             Directory.Delete(carpeta, true);
         }
 
-        private static int siguienteMandt = 100;
+        private static int siguienteMandt = 300;
 
-        /// <summary>Each test works in a mandt of its own, so the lists it reads hold only its rows.</summary>
+        /// <summary>
+        /// Each test works in a mandt of its own, so the lists it reads hold only its rows; the
+        /// mandts lie above 255, past what a tinyint holds.
+        /// </summary>
         public static void NuevoMandt()
         {
             uSistema.coreConfig.Mandt = (short)Interlocked.Increment(ref siguienteMandt);

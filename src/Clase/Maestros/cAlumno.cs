@@ -513,12 +513,16 @@ namespace ERP.Clase.Maestros
 
             System.Data.SqlClient.SqlConnection conn = new System.Data.SqlClient.SqlConnection(xCore.uConexion.cadena_conexion);
             conn.Open();
-
-            System.Data.SqlClient.SqlCommand comm = new System.Data.SqlClient.SqlCommand(sel, conn);
-            System.Data.SqlClient.SqlDataReader dr = comm.ExecuteReader();
-            ok_ = dr.HasRows;
-
-            conn.Close();
+            try
+            {
+                System.Data.SqlClient.SqlCommand comm = new System.Data.SqlClient.SqlCommand(sel, conn);
+                System.Data.SqlClient.SqlDataReader dr = comm.ExecuteReader();
+                ok_ = dr.HasRows;
+            }
+            finally
+            {
+                conn.Close();
+            }
             return ok_;
         }
 
@@ -803,7 +807,7 @@ namespace ERP.Clase.Maestros
             da.DeleteCommand = new System.Data.SqlClient.SqlCommand(sql, conn);
             // Unlike the insert and update commands, these parameters are mapped to source
             // columns. Their values come from the fetched row being deleted, not from cAlumno_.
-            da.DeleteCommand.Parameters.Add("@mandt", System.Data.SqlDbType.TinyInt, 1, "mandt");
+            da.DeleteCommand.Parameters.Add("@mandt", System.Data.SqlDbType.SmallInt, 2, "mandt");
             da.DeleteCommand.Parameters.Add("@idPersona", System.Data.SqlDbType.BigInt, 8, "idPersona");
 
             //tengo que recuperar la fila que se desea borrar
@@ -855,8 +859,8 @@ namespace ERP.Clase.Maestros
         }
 
         /// <summary>
-        /// Returns the mandt of the matching row plus one, or 1 when no row matches. For example,
-        /// if a row with mandt 3 exists for that idPersona, the result is 4.
+        /// Returns the highest idPersona of the mandt plus one, or 1 when the mandt has no rows. For
+        /// example, if the highest idPersona in mandt 3 is 41, the result is 42.
         /// </summary>
         public static long devolverNuevoIdcAlumno(short mandt_, long idPersona_)
         {
@@ -864,7 +868,7 @@ namespace ERP.Clase.Maestros
 
             using (System.Data.SqlClient.SqlConnection conn = new System.Data.SqlClient.SqlConnection(xCore.uConexion.cadena_conexion))
             {
-                string sel = "SELECT top 1 mandt FROM Alumno WHERE (mandt = " + mandt_.ToString() + " and idPersona = " + idPersona_.ToString() + ") order by mandt desc ";
+                string sel = "SELECT top 1 idPersona FROM Alumno WHERE (mandt = " + mandt_.ToString() + ") order by idPersona desc ";
 
                 conn.Open();
                 System.Data.SqlClient.SqlCommand comm = new System.Data.SqlClient.SqlCommand(sel, conn);
@@ -873,9 +877,7 @@ namespace ERP.Clase.Maestros
                 if (dr.HasRows)
                 {
                     dr.Read();
-                    // Convert.ToInt64 widens the short column value. The + 1 is done in long, so
-                    // it does not wrap at 32767.
-                    idNuevo_ = Convert.ToInt64(dr["mandt"]) + 1;
+                    idNuevo_ = Convert.ToInt64(dr["idPersona"]) + 1;
                 }
                 else idNuevo_ = 1;
                 conn.Close();
@@ -1169,12 +1171,12 @@ namespace ERP.Clase.Maestros
         #endregion
 
         /// <summary>
-        /// Checks only public instance properties, by exact case-sensitive name. The indexers do
-        /// not count as named properties.
+        /// Checks only public instance properties, by exact case-sensitive name. The indexers are
+        /// found under the name "Item".
         /// </summary>
         public bool existePropiedad(string nombrePropiedad_)
         {
-            if (this.GetType().GetProperty(nombrePropiedad_) != null)
+            if (Array.Exists(this.GetType().GetProperties(), p => p.Name == nombrePropiedad_))
                 return true;
             else
                 return false;

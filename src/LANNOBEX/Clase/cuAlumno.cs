@@ -190,15 +190,21 @@ namespace ERP.LANNOBEX.Clase
             comando.Parameters.AddWithValue("@idPersonaPadre", idPersonaPadre_);
             comando.Parameters.AddWithValue("@mandt", mandt_);
             System.Data.SqlClient.SqlDataReader lectura;
-            lectura = comando.ExecuteReader();
-            while (lectura.Read())
+            try
             {
-                cuAlumno temp = cuAlumno.Buscar((long)lectura["idPersona"]);
-                if (temp != null)
-                    retorno.Add(temp);
+                lectura = comando.ExecuteReader();
+                while (lectura.Read())
+                {
+                    cuAlumno temp = cuAlumno.Buscar((long)lectura["idPersona"]);
+                    if (temp != null)
+                        retorno.Add(temp);
+                }
+                lectura.Close();
             }
-            lectura.Close();
-            conn.Close();
+            finally
+            {
+                conn.Close();
+            }
             return retorno;
         }
 
@@ -277,8 +283,14 @@ namespace ERP.LANNOBEX.Clase
                                     System.Data.SqlClient.SqlCommand comando = new System.Data.SqlClient.SqlCommand("Update alumno set idPersonaPadre=null where idPersonaPadre=@idPersonaPadre and mandt=@mandt", conn);
                                     comando.Parameters.AddWithValue("@idPersonaPadre", alumno_.Persona.id);
                                     comando.Parameters.AddWithValue("@mandt", uSistema.coreConfig.Mandt);
-                                    int retorno = comando.ExecuteNonQuery();
-                                    conn.Close();
+                                    try
+                                    {
+                                        int retorno = comando.ExecuteNonQuery();
+                                    }
+                                    finally
+                                    {
+                                        conn.Close();
+                                    }
 
                                     foreach (cuAlumno key in alumno_._listaDependientes)
                                     {

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Windows;
 using System.Windows.Threading;
@@ -83,7 +84,8 @@ namespace ERP.LANNOBEX.Clase
         public override uRetorno makeSearch(string criterio)
         {
             // The list is cleared before the base search fills it, so a new search never adds to
-            // the rows of the last one.
+            // the rows of the last one; the rows of the last one are kept aside for a cancel.
+            List<cuAlumnoAsistencia_GridClass> anteriores = new List<cuAlumnoAsistencia_GridClass>(ListaOrigen);
             ListaOrigen.Clear();
             uRetorno retorno1 = base.makeSearch(criterio);
             if (!retorno1.Correcto)
@@ -92,12 +94,16 @@ namespace ERP.LANNOBEX.Clase
                 return retorno1;
             }
 
-            // Above 1000 matches the user may cancel; on No the grid keeps its old ItemsSource and
-            // success is still returned.
+            // Above 1000 matches the user may cancel; on No the list bound to the grid gets back
+            // the rows of the last search and success is still returned.
             if (ListaOrigen.Count > 1000)
             {
                 if (MessageBox.Show("Se encontraron " + ListaOrigen.Count.ToString() + " coincidencias, desea continuar?", "Atencion", MessageBoxButton.YesNo) == MessageBoxResult.No)
+                {
+                    ListaOrigen.Clear();
+                    ListaOrigen.AddRange(anteriores);
                     return new uRetorno(true);
+                }
             }
 
             DataGridBusqueda.ItemsSource = ListaOrigen;

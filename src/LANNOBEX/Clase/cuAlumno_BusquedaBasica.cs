@@ -117,9 +117,12 @@ namespace ERP.LANNOBEX.Clase
             // Must be set before the base search runs; it takes whether inactive students are
             // listed from the module settings.
             IncludeInactives = Sistema.moduleConfig.incluirInactivos;
-            // The result of the base search is not checked, so this method returns success even
-            // when the search fails.
-            base.makeSearch(criterio);
+            uRetorno retorno1 = base.makeSearch(criterio);
+            if (!retorno1.Correcto)
+            {
+                System.Windows.MessageBox.Show("Error en busqueda: " + retorno1.Mensaje, "Error", MessageBoxButton.OK, MessageBoxImage.Error);
+                return retorno1;
+            }
 
             DataGridBusqueda.ItemsSource = ListaOrigen;
             DataGridBusqueda.Items.Refresh();

@@ -258,7 +258,7 @@ namespace ERP.LANNOBEX.Forms
                     "ltrim(rtrim(pag.dni)) as dniPag,   ltrim(rtrim( ltrim(rtrim(isnull(pag.apellido, ''))) +' '+ ltrim(rtrim(isnull(pag.nombre,''))) )) as nombrePagador,  "+
                     "cob.concepto, cob.importeDebe, cob.importeHaber,  cob.observaciones  "+
                     "from alumnoCobroCargo cob left outer join persona dep on cob.idPersona = dep.id and cob.mandt=dep.mandt "+ 
-                    " left outer join Persona pag on pag.id = cob.idPersona and pag.mandt=cob.mandt ";
+                    " left outer join Persona pag on pag.id = cob.idPagador and pag.mandt=cob.mandt ";
 
                     switch ((enumModoForm)this.paramForm.modo)
                         {

@@ -53,12 +53,12 @@ namespace ERP.LANNOBEX.Clase.Maestros
             get
             {
                 // Numeric indexes 0 to 4 follow the order of the fields; any other index returns
-                // an empty string, and index 4 throws when idTipo is null.
+                // an empty string, as does index 4 when idTipo is null.
                 if (index == 0) { return mandt.ToString(); }
                 else if (index == 1) { return id.ToString(); }
                 else if (index == 2) { return fechaHora.ToString(); }
                 else if (index == 3) { return idPersona.ToString(); }
-                else if (index == 4) { return idTipo.ToString(); }
+                else if (index == 4) { return idTipo == null ? "" : idTipo; }
                 else return "";
             }
         } // Indexada por numero
@@ -366,12 +366,18 @@ namespace ERP.LANNOBEX.Clase.Maestros
             SqlConnection cnn = new SqlConnection(uConexion.cadena_conexion);
             string sel = "SELECT * FROM AlumnoAccesos WHERE (mandt = " + mandt_.ToString() + " and id = " + id_.ToString() + ")";
             cnn.Open();
-            SqlCommand comando = new SqlCommand(sel, cnn);
-            // The reader is never closed on its own; closing the connection releases it. If
-            // ExecuteReader throws, the connection stays open.
-            SqlDataReader Lector = comando.ExecuteReader();
-            existe = Lector.HasRows;
-            cnn.Close();
+            try
+            {
+                SqlCommand comando = new SqlCommand(sel, cnn);
+                // The reader is never closed on its own; closing the connection releases it, also
+                // when ExecuteReader throws.
+                SqlDataReader Lector = comando.ExecuteReader();
+                existe = Lector.HasRows;
+            }
+            finally
+            {
+                cnn.Close();
+            }
             return existe;
         }
 		#endregion
@@ -738,7 +744,7 @@ namespace ERP.LANNOBEX.Clase.Maestros
             da.DeleteCommand = new SqlCommand(sel, cnn);
 			// Unlike the update commands, these parameters are bound to source columns, so Update
 			// reads mandt and id from the row marked as deleted.
-			da.DeleteCommand.Parameters.Add("@mandt", SqlDbType.TinyInt, 1, "mandt");
+			da.DeleteCommand.Parameters.Add("@mandt", SqlDbType.SmallInt, 2, "mandt");
 			da.DeleteCommand.Parameters.Add("@id", SqlDbType.BigInt, 8, "id");
 			try {
                 da.Fill(t);
@@ -789,22 +795,21 @@ namespace ERP.LANNOBEX.Clase.Maestros
             SqlTransaction tr=null;
             cnn = new SqlConnection(uConexion.cadena_conexion);
             cnn.Open();
-            // Only rows that match both mandt_ and id_ are read, so at most the record with that
-            // one key is a candidate for deletion; it is kept if the array holds an element with
-            // the same _id.
-            sel = "SELECT * FROM AlumnoAccesos WHERE (mandt = " + mandt_.ToString() + " and id = " + id_.ToString() + ")";
-            SqlCommand com = new SqlCommand(sel, cnn);
-            SqlDataReader dr = com.ExecuteReader();
-            while (dr.Read())
-            {
-                _id = Convert.ToInt64(dr["id"]);
-                // A null array means that no record is kept, so every row found is queued for
-                // deletion.
-                if (cAlumnoAccesos_==null || cAlumnoAccesos_.Count(x => x._id == _id)==0)
-                    del = del + "Delete from AlumnoAccesos WHERE (id=" + _id.ToString() + ");";
-            }
+            // Every row of mandt_ is read; a row is kept if the array holds an element with the
+            // same _id. id_ is not part of the query.
+            sel = "SELECT * FROM AlumnoAccesos WHERE (mandt = " + mandt_.ToString() + ")";
             try
             {
+                SqlCommand com = new SqlCommand(sel, cnn);
+                SqlDataReader dr = com.ExecuteReader();
+                while (dr.Read())
+                {
+                    _id = Convert.ToInt64(dr["id"]);
+                    // A null array means that no record is kept, so every row found is queued for
+                    // deletion.
+                    if (cAlumnoAccesos_==null || cAlumnoAccesos_.Count(x => x._id == _id)==0)
+                        del = del + "Delete from AlumnoAccesos WHERE (id=" + _id.ToString() + ");";
+                }
                 // The reader must be closed before another command can run on the same connection.
                 dr.Close();
                 // An empty del string means nothing to delete, and the result is still reported as
@@ -842,17 +847,16 @@ namespace ERP.LANNOBEX.Clase.Maestros
             Int64 lid=1;
             using (SqlConnection cnn = new SqlConnection(uConexion.cadena_conexion))
             {
-                // The query reads the mandt column for the given mandt and id, so the value
-                // returned is mandt_ + 1 when that record exists, otherwise 1; for example mandt_
-                // = 3 with a matching row gives 4.
-                string sel = "SELECT top 1 mandt FROM AlumnoAccesos WHERE (mandt = " +mandt_.ToString()+ " and id = " + id_.ToString()+ ") order by mandt desc ";
+                // The highest id of the mandt plus one, or 1 when the mandt has no rows; id_ is not
+                // part of the query.
+                string sel = "SELECT top 1 id FROM AlumnoAccesos WHERE (mandt = " +mandt_.ToString()+ ") order by id desc ";
                 cnn.Open();
                 SqlCommand comando = new SqlCommand(sel, cnn);
                 SqlDataReader Lector = comando.ExecuteReader();
                 if (Lector.HasRows)
                 {
                     Lector.Read();
-                    lid = Convert.ToInt64(Lector["mandt"]) + 1;
+                    lid = Convert.ToInt64(Lector["id"]) + 1;
                 }
                 else
                     lid = 1;
@@ -1092,7 +1096,7 @@ namespace ERP.LANNOBEX.Clase.Maestros
             // Reflection over public properties only; this class declares no fechaCreacion,
             // fechaModificacion, idUsuarioCreo or idUsuarioModifico, so the audit stamping in
             // CrearID and CrearModificarID is skipped for it.
-            if (this.GetType().GetProperty(nombrePropiedad_) != null)
+            if (Array.Exists(this.GetType().GetProperties(), p => p.Name == nombrePropiedad_))
                 return true;
             else
                 return false;
@@ -1127,12 +1131,18 @@ namespace ERP.LANNOBEX.Clase.Maestros
             SqlConnection cnn = new SqlConnection(uConexion.cadena_conexion);
             string sel = "SELECT * FROM AlumnoAccesos WHERE (mandt = " + mandt_.ToString() + " and idPersona = " + idPersona_.ToString() + ")";
             cnn.Open();
-            SqlCommand comando = new SqlCommand(sel, cnn);
-            SqlDataReader Lector = comando.ExecuteReader();
-            // This first query only checks whether the person has any rows; the connection is then
-            // closed and a second connection loads the rows.
-            existe = Lector.HasRows;
-            cnn.Close();
+            try
+            {
+                SqlCommand comando = new SqlCommand(sel, cnn);
+                SqlDataReader Lector = comando.ExecuteReader();
+                // This first query only checks whether the person has any rows; the connection is
+                // then closed and a second connection loads the rows.
+                existe = Lector.HasRows;
+            }
+            finally
+            {
+                cnn.Close();
+            }
             // The result starts as correct, so when the person has no rows the method reports
             // success without deleting anything.
             uRetorno oretorno = new uRetorno(true);

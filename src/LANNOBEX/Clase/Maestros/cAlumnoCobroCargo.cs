@@ -52,19 +52,19 @@ namespace ERP.LANNOBEX.Clase.Maestros
             get
             {
 				// Positional access in the same order as the constructor and
-				// cAlumnoCobroCargoTOparamList. Out-of-range indexes give an empty string. A null
-				// string field throws on ToString.
+				// cAlumnoCobroCargoTOparamList. Out-of-range indexes and null string fields give an
+				// empty string.
 				if(index == 0) { return mandt.ToString(); }
 				else if(index == 1) { return idCobroCargo.ToString(); }
 				else if(index == 2) { return fechaCobroCargo.ToString(); }
 				else if(index == 3) { return idPersona.ToString(); }
 				else if(index == 4) { return idPagador.ToString(); }
-				else if(index == 5) { return tipoCobroCargo.ToString(); }
+				else if(index == 5) { return tipoCobroCargo == null ? "" : tipoCobroCargo; }
 				else if(index == 6) { return importeHaber.ToString(); }
 				else if(index == 7) { return importeDebe.ToString(); }
-				else if(index == 8) { return concepto.ToString(); }
-				else if(index == 9) { return observaciones.ToString(); }
-				else if(index == 10){ return IBAN.ToString(); }
+				else if(index == 8) { return concepto == null ? "" : concepto; }
+				else if(index == 9) { return observaciones == null ? "" : observaciones; }
+				else if(index == 10){ return IBAN == null ? "" : IBAN; }
                 else return "";
             }
         }
@@ -436,12 +436,16 @@ namespace ERP.LANNOBEX.Clase.Maestros
 
 			string select = "SELECT * FROM AlumnoCobroCargo WHERE (mandt = " + mandt_.ToString() + " and idCobroCargo = " + idCobroCargo_.ToString() + ")";
 			dataConnection.Open();
-			
-			SqlCommand dataCommand = new SqlCommand(select, dataConnection);
-			SqlDataReader dataReader = dataCommand.ExecuteReader();
-			b=dataReader.HasRows;
-
-			dataConnection.Close();
+			try
+			{
+				SqlCommand dataCommand = new SqlCommand(select, dataConnection);
+				SqlDataReader dataReader = dataCommand.ExecuteReader();
+				b=dataReader.HasRows;
+			}
+			finally
+			{
+				dataConnection.Close();
+			}
 
 			return b;
 		}
@@ -794,7 +798,8 @@ namespace ERP.LANNOBEX.Clase.Maestros
 			da.MissingSchemaAction = MissingSchemaAction.AddWithKey;
 			//======================================================================================= INSERT
 
-            insertSql = "INSERT INTO AlumnoCobroCargo(mandt, idCobroCargo, fechaCobroCargo, idPersona, idPagador, tipoCobroCargo, importeHaber, importeDebe, concepto, observaciones, IBAN) VALUES (@mandt, @idCobroCargo, @fechaCobroCargo, @idPersona, @idPagador, @tipoCobroCargo, @importeHaber, @importeDebe, @concepto, @observaciones, @IBAN);";
+            // idCobroCargo is an identity column, so the database assigns it.
+            insertSql = "INSERT INTO AlumnoCobroCargo(mandt, fechaCobroCargo, idPersona, idPagador, tipoCobroCargo, importeHaber, importeDebe, concepto, observaciones, IBAN) VALUES (@mandt, @fechaCobroCargo, @idPersona, @idPagador, @tipoCobroCargo, @importeHaber, @importeDebe, @concepto, @observaciones, @IBAN);";
 
             da.InsertCommand = new SqlCommand(insertSql, dataConnection);
 			da.InsertCommand.Parameters.AddWithValue("@mandt", cAlumnoCobroCargo_.mandt);
@@ -937,24 +942,23 @@ namespace ERP.LANNOBEX.Clase.Maestros
 			SqlTransaction sqlTran = null;
 			dataConnection = new SqlConnection(uConexion.cadena_conexion);
             dataConnection.Open();
-            // The selection filters by the single key passed in, so at most the matching entry is
-            // a candidate for deletion.
-            strsel = "SELECT * FROM AlumnoCobroCargo WHERE (mandt = " + mandt_.ToString() + " and idCobroCargo = " + idCobroCargo_.ToString() + ")";
-            SqlCommand dataCommand = new SqlCommand(strsel, dataConnection);
-            SqlDataReader dataReader = dataCommand.ExecuteReader();
-            while (dataReader.Read())
-            {
-
-                _idCobroCargo = Convert.ToInt64(dataReader["idCobroCargo"]);
-
-                // The lambda compares the private field, which it can reach because the code sits
-                // in the same class.
-                if (cAlumnoCobroCargo_ == null || cAlumnoCobroCargo_.Count(x => x._idCobroCargo == _idCobroCargo) == 0)
-                    strdel = strdel + "Delete from AlumnoCobroCargo WHERE (idCobroCargo=" + _idCobroCargo.ToString() + ");";
-            }
-
+            // Every entry of mandt_ is read; idCobroCargo_ is not part of the query.
+            strsel = "SELECT * FROM AlumnoCobroCargo WHERE (mandt = " + mandt_.ToString() + ")";
 			try
 			{
+                SqlCommand dataCommand = new SqlCommand(strsel, dataConnection);
+                SqlDataReader dataReader = dataCommand.ExecuteReader();
+                while (dataReader.Read())
+                {
+
+                    _idCobroCargo = Convert.ToInt64(dataReader["idCobroCargo"]);
+
+                    // The lambda compares the private field, which it can reach because the code sits
+                    // in the same class.
+                    if (cAlumnoCobroCargo_ == null || cAlumnoCobroCargo_.Count(x => x._idCobroCargo == _idCobroCargo) == 0)
+                        strdel = strdel + "Delete from AlumnoCobroCargo WHERE (idCobroCargo=" + _idCobroCargo.ToString() + ");";
+                }
+
                 // The reader must be closed before the same connection can run the delete batch.
                 dataReader.Close();
                 if (strdel != "")
@@ -995,8 +999,8 @@ namespace ERP.LANNOBEX.Clase.Maestros
 			long id = 1;
 			using (SqlConnection dataConnection= new SqlConnection(uConexion.cadena_conexion))
 			{
-				// The key is fully fixed here, so at most one row can match.
-				string select = "SELECT top 1 mandt FROM AlumnoCobroCargo WHERE (mandt = " + mandt_.ToString() + " and idCobroCargo = " + idCobroCargo_.ToString() + ") order by mandt desc ";
+				// The highest idCobroCargo of the mandt plus one, or 1 when the mandt has no rows.
+				string select = "SELECT top 1 idCobroCargo FROM AlumnoCobroCargo WHERE (mandt = " + mandt_.ToString() + ") order by idCobroCargo desc ";
 				dataConnection.Open();
 				SqlCommand dataCommand = new SqlCommand(select, dataConnection);
 
@@ -1004,7 +1008,7 @@ namespace ERP.LANNOBEX.Clase.Maestros
 				if(dataReader.HasRows)
 				{
 					dataReader.Read();
-					id = Convert.ToInt64(dataReader["mandt"]) + 1;
+					id = Convert.ToInt64(dataReader["idCobroCargo"]) + 1;
 				}
 				else id = 1;
 
@@ -1280,7 +1284,7 @@ namespace ERP.LANNOBEX.Clase.Maestros
         /// <returns></returns>
         public bool existePropiedad(string nombrePropiedad_)
         {
-            if ((this.GetType().GetProperty(nombrePropiedad_)) != null) return true;
+            if (Array.Exists(this.GetType().GetProperties(), p => p.Name == nombrePropiedad_)) return true;
             return false;
         }
         #endregion
@@ -1358,12 +1362,16 @@ namespace ERP.LANNOBEX.Clase.Maestros
 
             string select = "SELECT * FROM AlumnoCobroCargo WHERE (mandt = " + mandt_.ToString() + " and idPersona = " + idPersona_.ToString() + ")";
             dataConnection.Open();
-
-            SqlCommand dataCommand = new SqlCommand(select, dataConnection);
-            SqlDataReader dataReader = dataCommand.ExecuteReader();
-            b = dataReader.HasRows;
-
-            dataConnection.Close();
+            try
+            {
+                SqlCommand dataCommand = new SqlCommand(select, dataConnection);
+                SqlDataReader dataReader = dataCommand.ExecuteReader();
+                b = dataReader.HasRows;
+            }
+            finally
+            {
+                dataConnection.Close();
+            }
 
             string insertSql;
             uRetorno result = new uRetorno(true);
@@ -1583,13 +1591,17 @@ namespace ERP.LANNOBEX.Clase.Maestros
             // reverse of the virtual-charge sum, which is why the caller subtracts it.
             string select = "select isnull(SUM(importeHaber - importeDebe),0) as totalAcumulado from alumnoCobroCargo WHERE (idPersona = " + _dependiente.idPersona.ToString() + " and convert(varchar, fechaCobroCargo,112)>=" + _dependiente.fechaInicioActividad.ToString("yyyyMMdd") + ")";
             dataConnection.Open();
-
-            SqlCommand dataCommand = new SqlCommand(select, dataConnection);
-            SqlDataReader dataReader = dataCommand.ExecuteReader();
-            dataReader.Read();
-            totalAcumulado = Convert.ToDecimal(dataReader["totalAcumulado"]);
-
-            dataConnection.Close();
+            try
+            {
+                SqlCommand dataCommand = new SqlCommand(select, dataConnection);
+                SqlDataReader dataReader = dataCommand.ExecuteReader();
+                dataReader.Read();
+                totalAcumulado = Convert.ToDecimal(dataReader["totalAcumulado"]);
+            }
+            finally
+            {
+                dataConnection.Close();
+            }
             return totalAcumulado;
         }
 

@@ -299,11 +299,17 @@ namespace ERP.LANNOBEX.Clase.Maestros
             sel = "SELECT * FROM AlumnoMensualidades WHERE (idPersona = " + idPersona_.ToString() + ")";
 
             con.Open();
-            SqlCommand com = new SqlCommand(sel, con);
-            SqlDataReader dr = com.ExecuteReader();
+            try
+            {
+                SqlCommand com = new SqlCommand(sel, con);
+                SqlDataReader dr = com.ExecuteReader();
 
-            existe = dr.HasRows;
-            con.Close();
+                existe = dr.HasRows;
+            }
+            finally
+            {
+                con.Close();
+            }
 
             return existe;
         }
@@ -624,9 +630,8 @@ namespace ERP.LANNOBEX.Clase.Maestros
         }// FIN DE  cAlumnoMensualidades
 
         /// <summary>
-        /// The query is filtered to the given idPersona. If rows exist for the person, the result
-        /// is that id plus one; otherwise it is 1. Example: 42 with rows returns 43, and 42 without
-        /// rows returns 1.
+        /// The highest idPersona of the table plus one, or 1 when the table is empty; idPersona_ is
+        /// not part of the query.
         /// </summary>
         public static Int64 devolverNuevoIdcAlumnoMensualidades(Int64 idPersona_)
         {
@@ -634,7 +639,7 @@ namespace ERP.LANNOBEX.Clase.Maestros
 
             using (SqlConnection conexion = new SqlConnection(uConexion.cadena_conexion))
             {
-                string sel = "SELECT top 1 idPersona FROM AlumnoMensualidades WHERE (idPersona = " + idPersona_.ToString() + ") order by idPersona desc ";
+                string sel = "SELECT top 1 idPersona FROM AlumnoMensualidades order by idPersona desc ";
 
                 conexion.Open();
                 SqlCommand com = new SqlCommand(sel, conexion);
@@ -839,7 +844,7 @@ namespace ERP.LANNOBEX.Clase.Maestros
         /// </summary>
         public Boolean existePropiedad(string nombrePropiedad_)
         {
-            if (this.GetType().GetProperty(nombrePropiedad_) != null) return true;
+            if (Array.Exists(this.GetType().GetProperties(), p => p.Name == nombrePropiedad_)) return true;
             else return false;
         }
 
