@@ -116,7 +116,7 @@ namespace ERP
             return NombreAplication +
                         " version " + ProgramVersion +
                         " construccion " + ProgramBuild +
-                        " desarrollado por Calrevo Informatica - info@obveno.example"; ;
+                        " desarrollado por Calrevo Informatica - info@obveno.example";
         }
     }
 }

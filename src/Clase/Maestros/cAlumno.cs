@@ -538,7 +538,7 @@ namespace ERP.Clase.Maestros
             xCore.uRetorno Rt = new xCore.uRetorno();
             System.Data.SqlClient.SqlConnection conn;
             System.Data.SqlClient.SqlDataAdapter da;
-            System.Data.DataTable tabla = new System.Data.DataTable("TablecAlumno"); ;
+            System.Data.DataTable tabla = new System.Data.DataTable("TablecAlumno");
 
             conn = new System.Data.SqlClient.SqlConnection(xCore.uConexion.cadena_conexion);
 
@@ -579,7 +579,7 @@ namespace ERP.Clase.Maestros
             catch (System.Exception E)
             {
                 Rt.Correcto = false;
-                Rt.Mensaje = "ERROR: " + E.Message; ;
+                Rt.Mensaje = "ERROR: " + E.Message;
                 return Rt;
             }
 
@@ -610,7 +610,7 @@ namespace ERP.Clase.Maestros
                 catch (System.Exception E)
                 {
                     Rt.Correcto = false;
-                    Rt.Mensaje = "ERROR cAlumno level: " + E.Message; ;
+                    Rt.Mensaje = "ERROR cAlumno level: " + E.Message;
                     return Rt;
                 }
                 finally
@@ -633,7 +633,7 @@ namespace ERP.Clase.Maestros
             xCore.uRetorno Rt = new xCore.uRetorno();
             System.Data.SqlClient.SqlConnection conn;
             System.Data.SqlClient.SqlDataAdapter da;
-            System.Data.DataTable tabla = new System.Data.DataTable("TablecAlumno"); ;
+            System.Data.DataTable tabla = new System.Data.DataTable("TablecAlumno");
 
             conn = new System.Data.SqlClient.SqlConnection(xCore.uConexion.cadena_conexion);
 
@@ -664,7 +664,7 @@ namespace ERP.Clase.Maestros
             catch (System.Exception E)
             {
                 Rt.Correcto = false;
-                Rt.Mensaje = "ERROR: " + E.Message; ;
+                Rt.Mensaje = "ERROR: " + E.Message;
                 return Rt;
             }
 
@@ -693,7 +693,7 @@ namespace ERP.Clase.Maestros
                 catch (System.Exception E)
                 {
                     Rt.Correcto = false;
-                    Rt.Mensaje = "ERROR cAlumno level: " + E.Message; ;
+                    Rt.Mensaje = "ERROR cAlumno level: " + E.Message;
                     return Rt;
                 }
                 finally
@@ -716,7 +716,7 @@ namespace ERP.Clase.Maestros
             System.Data.SqlClient.SqlConnection conn;
             System.Data.SqlClient.SqlDataAdapter da;
             System.Data.DataRow fila;
-            System.Data.DataTable tabla = new System.Data.DataTable("TableAlumno"); ;
+            System.Data.DataTable tabla = new System.Data.DataTable("TableAlumno");
 
             conn = new System.Data.SqlClient.SqlConnection(xCore.uConexion.cadena_conexion);
 
@@ -773,7 +773,7 @@ namespace ERP.Clase.Maestros
             catch (System.Exception E)
             {
                 Rt.Correcto = false;
-                Rt.Mensaje = "ERROR cAlumno level: " + E.Message; ;
+                Rt.Mensaje = "ERROR cAlumno level: " + E.Message;
                 return Rt;
             }
             finally
@@ -794,7 +794,7 @@ namespace ERP.Clase.Maestros
             xCore.uRetorno Rt = new xCore.uRetorno();
             System.Data.SqlClient.SqlConnection conn;
             System.Data.SqlClient.SqlDataAdapter da;
-            System.Data.DataTable tabla = new System.Data.DataTable("TablecAlumno"); ;
+            System.Data.DataTable tabla = new System.Data.DataTable("TablecAlumno");
 
             conn = new System.Data.SqlClient.SqlConnection(xCore.uConexion.cadena_conexion);
 
@@ -849,7 +849,7 @@ namespace ERP.Clase.Maestros
             catch (System.Exception E)
             {
                 Rt.Correcto = false;
-                Rt.Mensaje = "ERROR cAlumno level: " + E.Message; ;
+                Rt.Mensaje = "ERROR cAlumno level: " + E.Message;
                 return Rt;
             }
             finally
@@ -1054,8 +1054,8 @@ namespace ERP.Clase.Maestros
         /// </summary>
         public static void gridAdjust(ref System.Windows.Controls.DataGrid grid, int factor)
         {
-            System.Windows.Controls.DataGridTextColumn ogridTextColumn = new System.Windows.Controls.DataGridTextColumn();
-            System.Windows.Controls.DataGridCheckBoxColumn ogridCheckBoxColumn = new System.Windows.Controls.DataGridCheckBoxColumn();
+            System.Windows.Controls.DataGridTextColumn ogridTextColumn;
+            System.Windows.Controls.DataGridCheckBoxColumn ogridCheckBoxColumn;
 
 
             ogridTextColumn = new System.Windows.Controls.DataGridTextColumn();
@@ -1136,13 +1136,10 @@ namespace ERP.Clase.Maestros
 
         /// <summary>
         /// row.Item must be a cAlumno, which is the case when the grid is bound to cAlumno objects.
-        /// The object created first is discarded.
         /// </summary>
         public static cAlumno gridRowTOcAlumno(System.Windows.Controls.DataGridRow row)
         {
-            cAlumno obj_ = new cAlumno();
-            obj_ = (cAlumno)row.Item;
-            return obj_;
+            return (cAlumno)row.Item;
         }
         #endregion
 

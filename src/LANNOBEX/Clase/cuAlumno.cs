@@ -142,8 +142,7 @@ namespace ERP.LANNOBEX.Clase
         private static cuAlumno _Buscar(long idPersona_)
         {
             ERP.Clase.Maestros.cAlumno alumno = ERP.Clase.Maestros.cAlumno.Buscar(uSistema.coreConfig.Mandt, idPersona_);
-            cuAlumno cuAlumno = new cuAlumno(alumno);
-            return cuAlumno;
+            return new cuAlumno(alumno);
         }
         /// <summary>
         /// Dependants are loaded through Buscar, which loads their own dependants in turn. The
@@ -285,7 +284,7 @@ namespace ERP.LANNOBEX.Clase
                                     comando.Parameters.AddWithValue("@mandt", uSistema.coreConfig.Mandt);
                                     try
                                     {
-                                        int retorno = comando.ExecuteNonQuery();
+                                        comando.ExecuteNonQuery();
                                     }
                                     finally
                                     {

@@ -41,8 +41,7 @@ namespace ERP.LANNOBEX.Clase
         {
             grid.AutoGenerateColumns = false;
 
-            DataGridTextColumn columnaTexto = new DataGridTextColumn();
-            DataGridCheckBoxColumn columnaBooleano = new DataGridCheckBoxColumn();
+            DataGridTextColumn columnaTexto;
 
 
             // 0... fecha

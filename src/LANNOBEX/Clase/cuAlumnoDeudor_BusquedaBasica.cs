@@ -77,8 +77,7 @@ namespace ERP.LANNOBEX.Clase
         {
             grid.AutoGenerateColumns = false;
 
-            DataGridTextColumn columnaTexto = new DataGridTextColumn();
-            DataGridCheckBoxColumn columnaBooleano = new DataGridCheckBoxColumn();
+            DataGridTextColumn columnaTexto;
 
             columnaTexto = new DataGridTextColumn();
             columnaTexto.Header = "ID";

@@ -47,8 +47,8 @@ namespace ERP.LANNOBEX.Clase
         {
             grid.AutoGenerateColumns = false;
 
-            DataGridTextColumn columnaTexto = new DataGridTextColumn();
-            DataGridCheckBoxColumn columnaBooleano = new DataGridCheckBoxColumn();
+            DataGridTextColumn columnaTexto;
+            DataGridCheckBoxColumn columnaBooleano;
 
 
             columnaTexto = new DataGridTextColumn();

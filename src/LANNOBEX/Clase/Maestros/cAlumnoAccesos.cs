@@ -434,7 +434,7 @@ namespace ERP.LANNOBEX.Clase.Maestros
             cAlumnoAccesos2row(cAlumnoAccesos_, t.Rows[0]);
         
 			try {
-                int n = da.Update(t);
+                da.Update(t);
                 t.AcceptChanges();
                 oretorno.Correcto = true;
                 oretorno.Mensaje = "Actualizado correctamente cAlumnoAccesos";
@@ -497,7 +497,7 @@ namespace ERP.LANNOBEX.Clase.Maestros
             cAlumnoAccesos2row(cAlumnoAccesos_, t.Rows[0]);
         
 			try {
-                int n = da.Update(t);
+                da.Update(t);
                 t.AcceptChanges();
                 oretorno.Correcto = true;
                 oretorno.Mensaje = "Actualizado correctamente cAlumnoAccesos";
@@ -707,7 +707,7 @@ namespace ERP.LANNOBEX.Clase.Maestros
             cAlumnoAccesos2row(cAlumnoAccesos_, r);
             t.Rows.Add(r);
 			try {
-                int n = da.Update(t);
+                da.Update(t);
                 t.AcceptChanges();
                 oretorno.Correcto = true;
                 oretorno.Mensaje = "Creado correctamente cAlumnoAccesos";
@@ -971,7 +971,6 @@ namespace ERP.LANNOBEX.Clase.Maestros
         public static int DevolverComboLISTindex(ref ComboBox combo, Int16 mandt_, Int64 id_)
         {
             cAlumnoAccesos c;
-            bool existe = false;
             for (int i = 0; i < combo.Items.Count; i++)
             {
                 // The cast assumes every item is a cAlumnoAccesos; any other item type throws
@@ -991,7 +990,6 @@ namespace ERP.LANNOBEX.Clase.Maestros
         public static int DevolverListLISTindex(ref ListBox lista, Int16 mandt_, Int64 id_)
         {
             cAlumnoAccesos c;
-            bool existe = false;
             for (int i = 0; i < lista.Items.Count; i++)
             {
                 c = (cAlumnoAccesos)lista.Items[i];
@@ -1011,40 +1009,39 @@ namespace ERP.LANNOBEX.Clase.Maestros
         /// <returns></returns>
         public static void gridAdjust(ref DataGrid grid, int factor)
         {
-            DataGridTextColumn dtext = new DataGridTextColumn();
-            DataGridCheckBoxColumn dcheck = new DataGridCheckBoxColumn();
+            DataGridTextColumn dtext;
 
             dtext = new DataGridTextColumn();
             dtext.Header = "mandt";
             // Column widths scale with factor: mandt and idTipo get one unit, the others eight;
             // for example factor = 10 gives 10 and 80.
-            dtext.Width = (double)(factor);
+            dtext.Width = factor;
             dtext.IsReadOnly = true;
             dtext.Binding = new System.Windows.Data.Binding("mandt");
             grid.Columns.Add(dtext);
 
             dtext = new DataGridTextColumn();
             dtext.Header = "id";
-            dtext.Width = (double)(factor*8);
+            dtext.Width = factor*8;
             dtext.IsReadOnly = true;
             dtext.Binding = new System.Windows.Data.Binding("id");
             grid.Columns.Add(dtext);
 
             dtext = new DataGridTextColumn();
             dtext.Header = "fechaHora";
-            dtext.Width = (double)(factor*8);
+            dtext.Width = factor*8;
             dtext.Binding = new System.Windows.Data.Binding("fechaHora");
             grid.Columns.Add(dtext);
 
             dtext = new DataGridTextColumn();
             dtext.Header = "idPersona";
-            dtext.Width = (double)(factor*8);
+            dtext.Width = factor*8;
             dtext.Binding = new System.Windows.Data.Binding("idPersona");
             grid.Columns.Add(dtext);
 
             dtext = new DataGridTextColumn();
             dtext.Header = "idTipo";
-            dtext.Width = (double)(factor);
+            dtext.Width = factor;
             dtext.Binding = new System.Windows.Data.Binding("idTipo");
             grid.Columns.Add(dtext);
         }
@@ -1056,11 +1053,8 @@ namespace ERP.LANNOBEX.Clase.Maestros
         /// <returns> cAlumnoAccesos </returns>
         public static cAlumnoAccesos gridRowTOcAlumnoAccesos(DataGridRow row)
         {
-            cAlumnoAccesos cAlumnoAccesos_ = new cAlumnoAccesos();
             // The row's own item is returned, not a copy, so changes to it show in the grid.
-            cAlumnoAccesos_ = (cAlumnoAccesos)row.Item;
-
-            return cAlumnoAccesos_;
+            return (cAlumnoAccesos)row.Item;
         }
         #endregion MASTER
 

@@ -1163,13 +1163,13 @@ namespace ERP.LANNOBEX.Clase.Maestros
         /// <param name="factor">tamaño columnas</param>
 		public static void gridAdjust(ref DataGrid grid,int factor)
 		{
-			DataGridTextColumn c1 = new DataGridTextColumn();
+			DataGridTextColumn c1;
 		
 			c1 = new DataGridTextColumn();
             c1.Header = "mandt";
             // Column widths scale with factor, roughly in proportion to field lengths, for example
             // 35 for the concept and 34 for the IBAN.
-            c1.Width = (double)factor;
+            c1.Width = factor;
 			c1.IsReadOnly = true;
 			c1.Binding = new System.Windows.Data.Binding("mandt");
 			grid.Columns.Add(c1);
@@ -1201,7 +1201,7 @@ namespace ERP.LANNOBEX.Clase.Maestros
 
             c1 = new DataGridTextColumn();
 			c1.Header = "tipoCobroCargo";
-			c1.Width = (double)factor;
+			c1.Width = factor;
 			c1.Binding = new System.Windows.Data.Binding("tipoCobroCargo");
 			grid.Columns.Add(c1);
 		
@@ -1244,13 +1244,9 @@ namespace ERP.LANNOBEX.Clase.Maestros
         /// <returns>cAlumnoCobroCargo</returns>
 		public static cAlumnoCobroCargo gridRowTOcAlumnoCobroCargo(DataGridRow row)
 		{
-			cAlumnoCobroCargo o = new cAlumnoCobroCargo();
-
 			// The grid rows are bound directly to cAlumnoCobroCargo objects; this returns that
 			// object itself, not a copy.
-			o = (cAlumnoCobroCargo)row.Item;
-
-			return o;
+			return (cAlumnoCobroCargo)row.Item;
 		} 
 
         public static object[] cAlumnoCobroCargoTOparamList(ref cAlumnoCobroCargo icAlumnoCobroCargo)

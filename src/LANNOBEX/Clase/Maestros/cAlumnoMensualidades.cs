@@ -376,7 +376,6 @@ namespace ERP.LANNOBEX.Clase.Maestros
             else
             {
                 //se modifica el row en cuestion
-                DataRow dr = dt.Rows[0];
                 //Actualizamos la fija
                 cAlumnoMensualidades2row(cAlumnoMensualidades_, dt.Rows[0]);
                 try
@@ -455,7 +454,6 @@ namespace ERP.LANNOBEX.Clase.Maestros
             else
             {
                 //se modifica el row en cuestion
-                DataRow dr = dt.Rows[0];
                 //Actualizamos la fija
                 cAlumnoMensualidades2row(cAlumnoMensualidades_, dt.Rows[0]);
 
@@ -753,7 +751,6 @@ namespace ERP.LANNOBEX.Clase.Maestros
         public static int DevolverComboLISTindex(ref ComboBox combo, Int64 idPersona_)
         {
             cAlumnoMensualidades ocAlumnoMensualidades;
-            bool enc = false;
 
             for (int i = 0; i < combo.Items.Count; i++)
             {
@@ -771,7 +768,6 @@ namespace ERP.LANNOBEX.Clase.Maestros
         public static int DevolverListLISTindex(ref ListBox lista, Int64 idPersona_)
         {
             cAlumnoMensualidades ocAlumnoMensualidades;
-            bool enc = false;
 
             for (int i = 0; i < lista.Items.Count; i++)
             {
@@ -788,8 +784,8 @@ namespace ERP.LANNOBEX.Clase.Maestros
         /// </summary>
         public static void gridAdjust(ref DataGrid grid, int factor)
         {
-            DataGridTextColumn column = new DataGridTextColumn();
-            DataGridCheckBoxColumn column_ch = new DataGridCheckBoxColumn();
+            DataGridTextColumn column;
+            DataGridCheckBoxColumn column_ch;
 
             column = new DataGridTextColumn();
             column.Header = "idPersona";
@@ -819,10 +815,7 @@ namespace ERP.LANNOBEX.Clase.Maestros
         /// </summary>
         public static cAlumnoMensualidades gridRowTOcAlumnoMensualidades(DataGridRow row)
         {
-            cAlumnoMensualidades ocAlumnoMensualidades = new cAlumnoMensualidades();
-            ocAlumnoMensualidades = (cAlumnoMensualidades)row.Item;
-
-            return ocAlumnoMensualidades;
+            return (cAlumnoMensualidades)row.Item;
         }
 
         /// <summary>
