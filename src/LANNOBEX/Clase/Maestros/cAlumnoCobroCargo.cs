@@ -459,7 +459,7 @@ namespace ERP.LANNOBEX.Clase.Maestros
         /// <returns></returns>
 		public static uRetorno CrearModificarDA(ref cAlumnoCobroCargo cAlumnoCobroCargo_)
 		{
-			string insertSql;
+			string updateSql;
 			string strsel;
 			
 			uRetorno result = new uRetorno();
@@ -476,22 +476,22 @@ namespace ERP.LANNOBEX.Clase.Maestros
 			da = new SqlDataAdapter(strsel, dataConnection);
 			da.MissingSchemaAction = MissingSchemaAction.AddWithKey;
 			//======================================================================================= UPDATE
-			insertSql = "UPDATE AlumnoCobroCargo SET ";
-			insertSql += " mandt = @mandt,";
-            insertSql += " idCobroCargo = @idCobroCargo,";
-			insertSql += " fechaCobroCargo = @fechaCobroCargo,";
-            insertSql += " idPersona = @idPersona,";
-            insertSql += " idPagador = @idPagador,";
-            insertSql += " tipoCobroCargo = @tipoCobroCargo,";
-            insertSql += " importeHaber = @importeHaber,";
-            insertSql += " importeDebe = @importeDebe,";
-            insertSql += " concepto = @concepto,";
-            insertSql += " observaciones = @observaciones,";
-            insertSql += " IBAN = @IBAN";
+			updateSql = "UPDATE AlumnoCobroCargo SET ";
+			updateSql += " mandt = @mandt,";
+            updateSql += " idCobroCargo = @idCobroCargo,";
+			updateSql += " fechaCobroCargo = @fechaCobroCargo,";
+            updateSql += " idPersona = @idPersona,";
+            updateSql += " idPagador = @idPagador,";
+            updateSql += " tipoCobroCargo = @tipoCobroCargo,";
+            updateSql += " importeHaber = @importeHaber,";
+            updateSql += " importeDebe = @importeDebe,";
+            updateSql += " concepto = @concepto,";
+            updateSql += " observaciones = @observaciones,";
+            updateSql += " IBAN = @IBAN";
 			// The key columns are set to their own values, so the WHERE clause and the SET clause
 			// always use the same key.
-			insertSql += " WHERE (mandt = @mandt and idCobroCargo = @idCobroCargo)";
-			da.UpdateCommand = new SqlCommand(insertSql, dataConnection);
+			updateSql += " WHERE (mandt = @mandt and idCobroCargo = @idCobroCargo)";
+			da.UpdateCommand = new SqlCommand(updateSql, dataConnection);
 			da.UpdateCommand.Parameters.AddWithValue("@mandt", cAlumnoCobroCargo_.mandt);
             da.UpdateCommand.Parameters.AddWithValue("@idCobroCargo", cAlumnoCobroCargo_.idCobroCargo);
 			da.UpdateCommand.Parameters.AddWithValue("@fechaCobroCargo", cAlumnoCobroCargo_.fechaCobroCargo);
@@ -553,7 +553,7 @@ namespace ERP.LANNOBEX.Clase.Maestros
 		/// <returns></returns>
 		public static uRetorno ModificarDA(ref cAlumnoCobroCargo cAlumnoCobroCargo_)
 		{
-			string insertSql;
+			string updateSql;
 			string strsel;
 			
 			uRetorno result = new uRetorno();
@@ -569,20 +569,20 @@ namespace ERP.LANNOBEX.Clase.Maestros
 			da = new SqlDataAdapter(strsel, dataConnection);
 			da.MissingSchemaAction = MissingSchemaAction.AddWithKey;
 			//======================================================================================= UPDATE
-			insertSql = "UPDATE AlumnoCobroCargo SET ";
-			insertSql += " mandt = @mandt,";
-            insertSql += " idCobroCargo = @idCobroCargo,";
-            insertSql += " fechaCobroCargo = @fechaCobroCargo,";
-            insertSql += " idPersona = @idPersona,";
-            insertSql += " idPagador = @idPagador,";
-            insertSql += " tipoCobroCargo = @tipoCobroCargo,";
-            insertSql += " importeHaber = @importeHaber,";
-            insertSql += " importeDebe = @importeDebe,";
-            insertSql += " concepto = @concepto,";
-            insertSql += " observaciones = @observaciones,";
-            insertSql += " IBAN = @IBAN";
-            insertSql += " WHERE (mandt = @mandt and idCobroCargo = @idCobroCargo)";
-            da.UpdateCommand = new SqlCommand(insertSql, dataConnection);
+			updateSql = "UPDATE AlumnoCobroCargo SET ";
+			updateSql += " mandt = @mandt,";
+            updateSql += " idCobroCargo = @idCobroCargo,";
+            updateSql += " fechaCobroCargo = @fechaCobroCargo,";
+            updateSql += " idPersona = @idPersona,";
+            updateSql += " idPagador = @idPagador,";
+            updateSql += " tipoCobroCargo = @tipoCobroCargo,";
+            updateSql += " importeHaber = @importeHaber,";
+            updateSql += " importeDebe = @importeDebe,";
+            updateSql += " concepto = @concepto,";
+            updateSql += " observaciones = @observaciones,";
+            updateSql += " IBAN = @IBAN";
+            updateSql += " WHERE (mandt = @mandt and idCobroCargo = @idCobroCargo)";
+            da.UpdateCommand = new SqlCommand(updateSql, dataConnection);
 			da.UpdateCommand.Parameters.AddWithValue("@mandt", cAlumnoCobroCargo_.mandt);
             da.UpdateCommand.Parameters.AddWithValue("@idCobroCargo", cAlumnoCobroCargo_.idCobroCargo);
 			da.UpdateCommand.Parameters.AddWithValue("@fechaCobroCargo", cAlumnoCobroCargo_.fechaCobroCargo);
@@ -860,7 +860,7 @@ namespace ERP.LANNOBEX.Clase.Maestros
 		/// <returns></returns>
 		public static uRetorno Borrar(ref cAlumnoCobroCargo cAlumnoCobroCargo_)
 		{
-			string insertSql;
+			string deleteSql;
 			string strsel;
 			
 			uRetorno result = new uRetorno();
@@ -876,8 +876,8 @@ namespace ERP.LANNOBEX.Clase.Maestros
 			da = new SqlDataAdapter(strsel, dataConnection);
 			da.MissingSchemaAction = MissingSchemaAction.AddWithKey;
 			//======================================================================================= DELETE
-			insertSql = "DELETE From AlumnoCobroCargo WHERE (mandt = @mandt and idCobroCargo = @idCobroCargo)";
-			da.DeleteCommand = new SqlCommand(insertSql, dataConnection);
+			deleteSql = "DELETE From AlumnoCobroCargo WHERE (mandt = @mandt and idCobroCargo = @idCobroCargo)";
+			da.DeleteCommand = new SqlCommand(deleteSql, dataConnection);
 			da.DeleteCommand.Parameters.AddWithValue("@mandt", cAlumnoCobroCargo_.mandt);
             da.DeleteCommand.Parameters.AddWithValue("@idCobroCargo", cAlumnoCobroCargo_.idCobroCargo);
             //======================================================================================= FIN
@@ -1369,7 +1369,7 @@ namespace ERP.LANNOBEX.Clase.Maestros
                 dataConnection.Close();
             }
 
-            string insertSql;
+            string deleteSql;
             uRetorno result = new uRetorno(true);
             if (b)
             {
@@ -1381,8 +1381,8 @@ namespace ERP.LANNOBEX.Clase.Maestros
                 da = new SqlDataAdapter(select, dataConnection);
                 da.MissingSchemaAction = MissingSchemaAction.AddWithKey;
                 //======================================================================================= DELETE
-                insertSql = "DELETE From AlumnoCobroCargo WHERE (mandt = @mandt and idPersona = @idPersona)";
-                da.DeleteCommand = new SqlCommand(insertSql, dataConnection);
+                deleteSql = "DELETE From AlumnoCobroCargo WHERE (mandt = @mandt and idPersona = @idPersona)";
+                da.DeleteCommand = new SqlCommand(deleteSql, dataConnection);
                 da.DeleteCommand.Parameters.AddWithValue("@mandt", mandt_);
                 da.DeleteCommand.Parameters.AddWithValue("@idPersona", idPersona_);
                 //======================================================================================= FIN

@@ -320,7 +320,7 @@ namespace ERP.LANNOBEX.Clase.Maestros
         /// </summary>
         public static uRetorno CrearModificarDA(ref cAlumnoMensualidades cAlumnoMensualidades_)
         {
-            string insert;
+            string update;
             string select;
 
             uRetorno oRetorno = new uRetorno();
@@ -339,7 +339,7 @@ namespace ERP.LANNOBEX.Clase.Maestros
 
             // The WHERE uses idPersona alone, so every row of that person gets the same
             // idMensualidad and pagado values.
-            insert = ""
+            update = ""
             + " UPDATE AlumnoMensualidades"
             + " SET "
             + "  idPersona = @idPersona"
@@ -347,7 +347,7 @@ namespace ERP.LANNOBEX.Clase.Maestros
             + " , pagado = @pagado"
             + " WHERE (idPersona = @idPersona)"
             ;
-            da.UpdateCommand = new SqlCommand(insert, con);
+            da.UpdateCommand = new SqlCommand(update, con);
 
             // The parameters hold the object's values when the command is built, not values from
             // the DataRow. The object must be filled in before this call.
@@ -407,7 +407,7 @@ namespace ERP.LANNOBEX.Clase.Maestros
         /// </summary>
         public static uRetorno ModificarDA(ref cAlumnoMensualidades cAlumnoMensualidades_)
         {
-            string insert;
+            string update;
             string select;
 
             uRetorno oRetorno = new uRetorno();
@@ -420,7 +420,7 @@ namespace ERP.LANNOBEX.Clase.Maestros
             da = new SqlDataAdapter(select, con);
             da.MissingSchemaAction = MissingSchemaAction.AddWithKey;
 
-            insert = ""
+            update = ""
             + " UPDATE AlumnoMensualidades"
             + " SET "
             + "  idPersona = @idPersona"
@@ -428,7 +428,7 @@ namespace ERP.LANNOBEX.Clase.Maestros
             + " , pagado = @pagado"
             + " WHERE (idPersona = @idPersona)"
             ;
-            da.UpdateCommand = new SqlCommand(insert, con);
+            da.UpdateCommand = new SqlCommand(update, con);
 
             da.UpdateCommand.Parameters.AddWithValue("@idPersona", cAlumnoMensualidades_.idPersona);
             da.UpdateCommand.Parameters.AddWithValue("@idMensualidad", cAlumnoMensualidades_.idMensualidad);
