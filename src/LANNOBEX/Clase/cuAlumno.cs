@@ -152,19 +152,19 @@ namespace ERP.LANNOBEX.Clase
         {
             if (!ERP.Clase.Maestros.cAlumno.existe(uSistema.coreConfig.Mandt, id_))
                 return null;
-            cuAlumno cAlumno = cuAlumno._Buscar(id_);
-            if (cAlumno != null)
+            cuAlumno alumno = cuAlumno._Buscar(id_);
+            if (alumno != null)
             {
-                cAlumno._persona = ERP.Clase.Maestros.cPersona.Buscar(id_);
+                alumno._persona = ERP.Clase.Maestros.cPersona.Buscar(id_);
                 // idPersona is taken from the loaded person rather than from the argument.
-                cAlumno.idPersona = cAlumno._persona.id;
-                cAlumno._listaContactos = ERP.Clase.Maestros.cPersonaContactos.getPersonaContactos(cAlumno.idPersona, uSistema.coreConfig.Mandt);
+                alumno.idPersona = alumno._persona.id;
+                alumno._listaContactos = ERP.Clase.Maestros.cPersonaContactos.getPersonaContactos(alumno.idPersona, uSistema.coreConfig.Mandt);
                 // CuentaBancaria stays null when the student has no account id.
-                if (cAlumno.idCuentaBancaria > 0)
-                    cAlumno._cuentaBancaria = ERP.Clase.Maestros.cCuentaBancaria.Buscar(uSistema.coreConfig.Mandt, cAlumno.idCuentaBancaria);
-                cAlumno._listaDependientes = cuAlumno.getDependientes(uSistema.coreConfig.Mandt, cAlumno.idPersona);
+                if (alumno.idCuentaBancaria > 0)
+                    alumno._cuentaBancaria = ERP.Clase.Maestros.cCuentaBancaria.Buscar(uSistema.coreConfig.Mandt, alumno.idCuentaBancaria);
+                alumno._listaDependientes = cuAlumno.getDependientes(uSistema.coreConfig.Mandt, alumno.idPersona);
             }
-            return cAlumno;
+            return alumno;
         }
         /// <summary>
         /// Access records are deleted first, and charge records only if that succeeded. The student
@@ -220,31 +220,31 @@ namespace ERP.LANNOBEX.Clase
         }
         public static uRetorno CrearModificarDA(ref cuAlumno alumno_)
         {
-            uRetorno url = new uRetorno(true);
+            uRetorno retorno = new uRetorno(true);
             // The person is saved first because its id is needed for the student row, the contacts
             // and the dependants. idPersona is copied even when this save fails.
-            url = ERP.Clase.Maestros.cPersona.CrearModificarID(ref alumno_._persona);
+            retorno = ERP.Clase.Maestros.cPersona.CrearModificarID(ref alumno_._persona);
             long idPersona = alumno_.Persona.id;
             alumno_.idPersona = alumno_.Persona.id;
-            if (url.Correcto)
+            if (retorno.Correcto)
             {
                 //si registra cuenta bancaria, la creo y establezco el id de la cuenta
-                if (url.Correcto && alumno_._cuentaBancaria != null && alumno_.registraCuentaBancaria)
+                if (retorno.Correcto && alumno_._cuentaBancaria != null && alumno_.registraCuentaBancaria)
                 {
-                    url = ERP.Clase.Maestros.cCuentaBancaria.CrearModificarID(alumno_.CuentaBancaria);
+                    retorno = ERP.Clase.Maestros.cCuentaBancaria.CrearModificarID(alumno_.CuentaBancaria);
                     alumno_.idCuentaBancaria = alumno_.CuentaBancaria.id;
                 }
-                if (url.Correcto)
+                if (retorno.Correcto)
                 {
                     ERP.Clase.Maestros.cAlumno al = alumno_;
-                    url = ERP.Clase.Maestros.cAlumno.CrearModificarDA(ref al);
-                    if (url.Correcto)
+                    retorno = ERP.Clase.Maestros.cAlumno.CrearModificarDA(ref al);
+                    if (retorno.Correcto)
                     {//actualizo contactos
                         // The existing links are read before the call that removes the links not
                         // in the list, so the lookup below uses that earlier snapshot.
                         ERP.Clase.Maestros.cPersonaContactos[] listaPersonaContactosExistentes = ERP.Clase.Maestros.cPersonaContactos.BuscarMuchosIdPersona(alumno_.Persona.id, uSistema.coreConfig.Mandt);
-                        url = ERP.Clase.Maestros.cPersonaContactos.BorrarIdentityNotINxIdPersona(ref alumno_._listaContactos, alumno_.Persona.id, uSistema.coreConfig.Mandt);
-                        if (url.Correcto)
+                        retorno = ERP.Clase.Maestros.cPersonaContactos.BorrarIdentityNotINxIdPersona(ref alumno_._listaContactos, alumno_.Persona.id, uSistema.coreConfig.Mandt);
+                        if (retorno.Correcto)
                         {
                             int orden = 0;
                             if (alumno_._listaContactos != null)
@@ -252,8 +252,8 @@ namespace ERP.LANNOBEX.Clase
                                 foreach (ERP.Clase.Maestros.cContacto contacto in alumno_._listaContactos)
                                 {
                                     orden++;
-                                    url = ERP.Clase.Maestros.cContacto.CrearModificarID(contacto);
-                                    if (!(url.Correcto))
+                                    retorno = ERP.Clase.Maestros.cContacto.CrearModificarID(contacto);
+                                    if (!(retorno.Correcto))
                                         break;
                                     ERP.Clase.Maestros.cPersonaContactos personaContacto;
                                     // orden follows the position in ListaContactos, starting at 1,
@@ -267,12 +267,12 @@ namespace ERP.LANNOBEX.Clase
                                         personaContacto = listaPersonaContactosExistentes.Single(x => x.idPersona == idPersona && x.idContacto == contacto.id);
                                         personaContacto.orden = orden;
                                     }
-                                    url = ERP.Clase.Maestros.cPersonaContactos.CrearModificarID(ref personaContacto);
-                                    if (!(url.Correcto))
+                                    retorno = ERP.Clase.Maestros.cPersonaContactos.CrearModificarID(ref personaContacto);
+                                    if (!(retorno.Correcto))
                                         break;
                                 }
                             }
-                            if (url.Correcto)
+                            if (retorno.Correcto)
                             {
                                 if (alumno_._listaDependientes != null && alumno_.registraCuentaBancaria)
                                 { //si tiene que actualizar dependientes, elimino primero la relación de dependencia que existía previamente con otros pagadores y luego los actualizo
@@ -291,26 +291,26 @@ namespace ERP.LANNOBEX.Clase
                                         conn.Close();
                                     }
 
-                                    foreach (cuAlumno key in alumno_._listaDependientes)
+                                    foreach (cuAlumno dependiente in alumno_._listaDependientes)
                                     {
                                         // Each dependant is reloaded from the database and only
                                         // its idPersonaPadre is changed, so other edits on the
                                         // objects in ListaDependientes are not saved. A failure
                                         // stops the loop, and the dependants already relinked stay
                                         // relinked.
-                                        cuAlumno alu = cuAlumno.Buscar(key.idPersona);
+                                        cuAlumno alu = cuAlumno.Buscar(dependiente.idPersona);
                                         if (alu != null)
                                         {
                                             alu.idPersonaPadre = alumno_.idPersona;
                                             ERP.Clase.Maestros.cAlumno al2 = alu;
-                                            url = ERP.Clase.Maestros.cAlumno.CrearModificarDA(ref al2);
+                                            retorno = ERP.Clase.Maestros.cAlumno.CrearModificarDA(ref al2);
                                         }
                                         else
                                         {
-                                            url.Correcto = false;
-                                            url.Mensaje = "El Alumno Dependiente: " + key.Persona.nombreCompleto + " no se ha podido actualizar (por no poder localizarlo)";
+                                            retorno.Correcto = false;
+                                            retorno.Mensaje = "El Alumno Dependiente: " + dependiente.Persona.nombreCompleto + " no se ha podido actualizar (por no poder localizarlo)";
                                         }
-                                        if (!url.Correcto)
+                                        if (!retorno.Correcto)
                                             break;
                                     }
                                 }
@@ -319,7 +319,7 @@ namespace ERP.LANNOBEX.Clase
                     }
                 }
             }
-            return url;
+            return retorno;
         }
     }
 }

@@ -86,11 +86,11 @@ namespace ERP.LANNOBEX.Clase
             // the rows of the last one; the rows of the last one are kept aside for a cancel.
             List<cuAlumnoAsistencia_GridClass> anteriores = new List<cuAlumnoAsistencia_GridClass>(ListaOrigen);
             ListaOrigen.Clear();
-            uRetorno retorno1 = base.makeSearch(criterio);
-            if (!retorno1.Correcto)
+            uRetorno retorno = base.makeSearch(criterio);
+            if (!retorno.Correcto)
             {
-                System.Windows.MessageBox.Show("Error en busqueda: " + retorno1.Mensaje, "Error", MessageBoxButton.OK, MessageBoxImage.Error);
-                return retorno1;
+                System.Windows.MessageBox.Show("Error en busqueda: " + retorno.Mensaje, "Error", MessageBoxButton.OK, MessageBoxImage.Error);
+                return retorno;
             }
 
             // Above 1000 matches the user may cancel; on No the list bound to the grid gets back

@@ -73,11 +73,11 @@ namespace ERP.LANNOBEX.Clase
         public override uRetorno makeSearch(string criterio)
         {
             ListaOrigen.Clear();
-            uRetorno retorno1 = base.makeSearch(criterio);
-            if (!retorno1.Correcto)
+            uRetorno retorno = base.makeSearch(criterio);
+            if (!retorno.Correcto)
             {
-                System.Windows.MessageBox.Show("Error en busqueda: " + retorno1.Mensaje, "Error", MessageBoxButton.OK, MessageBoxImage.Error);
-                return retorno1;
+                System.Windows.MessageBox.Show("Error en busqueda: " + retorno.Mensaje, "Error", MessageBoxButton.OK, MessageBoxImage.Error);
+                return retorno;
             }
 
             // Virtual charges have no database row (idCobroCargo -1); they are worked out from the

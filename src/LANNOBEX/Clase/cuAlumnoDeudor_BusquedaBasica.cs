@@ -127,11 +127,11 @@ namespace ERP.LANNOBEX.Clase
             ListaOrigen.Clear();
             // On failure the error is shown and the grid keeps its previous rows, though
             // ListaOrigen is already emptied.
-            uRetorno retorno1 = base.makeSearch(criterio);
-            if (!retorno1.Correcto)
+            uRetorno retorno = base.makeSearch(criterio);
+            if (!retorno.Correcto)
             {
-                System.Windows.MessageBox.Show("Error en busqueda: " + retorno1.Mensaje, "Error", MessageBoxButton.OK, MessageBoxImage.Error);
-                return retorno1;
+                System.Windows.MessageBox.Show("Error en busqueda: " + retorno.Mensaje, "Error", MessageBoxButton.OK, MessageBoxImage.Error);
+                return retorno;
             }
 
             DataGridBusqueda.ItemsSource = ListaOrigen;

@@ -117,11 +117,11 @@ namespace ERP.LANNOBEX.Clase
             // Must be set before the base search runs; it takes whether inactive students are
             // listed from the module settings.
             IncludeInactives = Sistema.moduleConfig.incluirInactivos;
-            uRetorno retorno1 = base.makeSearch(criterio);
-            if (!retorno1.Correcto)
+            uRetorno retorno = base.makeSearch(criterio);
+            if (!retorno.Correcto)
             {
-                System.Windows.MessageBox.Show("Error en busqueda: " + retorno1.Mensaje, "Error", MessageBoxButton.OK, MessageBoxImage.Error);
-                return retorno1;
+                System.Windows.MessageBox.Show("Error en busqueda: " + retorno.Mensaje, "Error", MessageBoxButton.OK, MessageBoxImage.Error);
+                return retorno;
             }
 
             DataGridBusqueda.ItemsSource = ListaOrigen;

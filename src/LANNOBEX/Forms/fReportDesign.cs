@@ -111,9 +111,9 @@ namespace ERP.LANNOBEX.Forms
                         reportViewer1.LocalReport.ReportPath = uSistema.coreConfig.RutaSistema + @"\Reportes\subReport_Contactos.rdlc";
                         reportViewer1.LocalReport.ReportEmbeddedResource = "subReport_Contactos.rdlc";
                         
-                        ReportDataSource rptDataSource_3 = new ReportDataSource("DataSet_PersonaContactos", GetDataTABLE_Contactos(1));
+                        ReportDataSource rptDS_Contactos = new ReportDataSource("DataSet_PersonaContactos", GetDataTABLE_Contactos(1));
                         reportViewer1.LocalReport.DataSources.Clear();
-                        reportViewer1.LocalReport.DataSources.Add(rptDataSource_3);
+                        reportViewer1.LocalReport.DataSources.Add(rptDS_Contactos);
 
                         reportViewer1.RefreshReport();
                         break;
@@ -227,9 +227,9 @@ namespace ERP.LANNOBEX.Forms
                         }
 
 
-                        ReportDataSource rptDS_ListadoAlumnoAlfabetico = new ReportDataSource("DataSet_ListadoAlumnos", GetDataTABLE_bySQL(SQLconsulta));
+                        ReportDataSource rptDS_ListadoAlumnos = new ReportDataSource("DataSet_ListadoAlumnos", GetDataTABLE_bySQL(SQLconsulta));
                         reportViewer1.LocalReport.DataSources.Clear();
-                        reportViewer1.LocalReport.DataSources.Add(rptDS_ListadoAlumnoAlfabetico);
+                        reportViewer1.LocalReport.DataSources.Add(rptDS_ListadoAlumnos);
 
 
                         pVersionPrograma = new ReportParameter("ReportParameter_VersionPrograma", Sistema.versionProgramaTexto());
@@ -331,14 +331,14 @@ namespace ERP.LANNOBEX.Forms
                         "where alu.activo=1 and alu.mandt=" + uSistema.coreConfig.Mandt.ToString();                        
                         
 
-                        cAlumnoCobroCargo t = new cAlumnoCobroCargo();
+                        cAlumnoCobroCargo aluCob = new cAlumnoCobroCargo();
 
                         DataTable dtListado = GetDataTABLE_bySQL(SQLconsulta);
                         foreach (DataRow dr in dtListado.Rows)
                         {
                             // One debt calculation per active student, so the time taken grows
                             // with the number of students.
-                            decimal deuda = t.calcularMontoDeudaActual(Convert.ToInt64(dr["id"]));
+                            decimal deuda = aluCob.calcularMontoDeudaActual(Convert.ToInt64(dr["id"]));
                             if (deuda > 0)
                             {
                                 dr["deuda"] = deuda;
@@ -453,16 +453,16 @@ namespace ERP.LANNOBEX.Forms
             System.Console.WriteLine("ERROR!!!: " + e.Exception.Message);
         }
 
-        DataTable dt_datosContacto = null;
+        DataTable dt_datosSubreporte = null;
 
         /// <summary>
         /// Dataset for the contacts subreport of the student's own person.
         /// </summary>
         void SubreportProcessingEventHandler_DatosContacto(object sender,SubreportProcessingEventArgs e)
         {
-            dt_datosContacto = GetDataTABLE_Contactos(alumno.Persona.id);
+            dt_datosSubreporte = GetDataTABLE_Contactos(alumno.Persona.id);
     
-            e.DataSources.Add(new ReportDataSource("DataSet_PersonaContactos", dt_datosContacto));
+            e.DataSources.Add(new ReportDataSource("DataSet_PersonaContactos", dt_datosSubreporte));
         }
 
         /// <summary>
@@ -492,9 +492,9 @@ namespace ERP.LANNOBEX.Forms
         /// </summary>
         void SubreportProcessingEventHandler_DatosDependiente(object sender, SubreportProcessingEventArgs e)
         {
-            dt_datosContacto = GetDataTABLE_Dependiente(alumno.Persona.id);
+            dt_datosSubreporte = GetDataTABLE_Dependiente(alumno.Persona.id);
 
-            e.DataSources.Add(new ReportDataSource("DataSet_dependiente", dt_datosContacto));
+            e.DataSources.Add(new ReportDataSource("DataSet_dependiente", dt_datosSubreporte));
         }
 
         /// <summary>
@@ -526,9 +526,9 @@ namespace ERP.LANNOBEX.Forms
         /// </summary>
         void SubreportProcessingEventHandler_CuentaBancaria(object sender, SubreportProcessingEventArgs e)
         {
-            dt_datosContacto = GetDataTABLE_CuentaBancaria(alumno.idCuentaBancaria);
+            dt_datosSubreporte = GetDataTABLE_CuentaBancaria(alumno.idCuentaBancaria);
 
-            e.DataSources.Add(new ReportDataSource("DataSet_CuentaBancaria", dt_datosContacto));
+            e.DataSources.Add(new ReportDataSource("DataSet_CuentaBancaria", dt_datosSubreporte));
         }
         private System.Data.DataTable GetDataTABLE_CuentaBancaria(long idCuentaBancaria_)
         {

@@ -21,14 +21,14 @@ namespace ERP.LANNOBEX.Forms {
             set { bBasica = value; }
         }
 
-        private TypeDelegadoOpenFichaAlumno delegatoOpenFichaAlumno;
+        private TypeDelegadoOpenFichaAlumno delegadoOpenFichaAlumno;
         public delegate void TypeDelegadoOpenFichaAlumno(long idPersona);
 
         /// <summary>
         /// The callback is invoked once per selected row with that row's idPersona; it is not
         /// null-checked, so a null callback throws on the first selection.
         /// </summary>
-        public wGridAlumnoAsistencia(wGridAlumnoAsistencia.TypeDelegadoOpenFichaAlumno delegatoOpenFichaAlumno_) {
+        public wGridAlumnoAsistencia(wGridAlumnoAsistencia.TypeDelegadoOpenFichaAlumno delegadoOpenFichaAlumno_) {
             InitializeComponent();
             this.Title = "Listado de Asistencia";
             // Extended selection lets several rows be chosen, and each one opens its own record.
@@ -37,7 +37,7 @@ namespace ERP.LANNOBEX.Forms {
             // Runs after the search object has been built on the grid, so it applies to the
             // columns that object sets up.
             cComun.SetAutoWithDataGridColumn(ref ucBusqueda.gridBusqueda);
-            delegatoOpenFichaAlumno = delegatoOpenFichaAlumno_;
+            delegadoOpenFichaAlumno = delegadoOpenFichaAlumno_;
 
             ucBusqueda.DelegadoSeleccion = new ERP.UserCtrl.ucBusqueda.TypeDelegadoSeleccion(delegadoSeleccion_AlumnoAsistencia);
             ucBusqueda.DelegadoMakeSearch = new ERP.UserCtrl.ucBusqueda.TypeDelegadoMakeSearch(bBasica.makeSearch);
@@ -49,7 +49,7 @@ namespace ERP.LANNOBEX.Forms {
                 // The cast assumes every selected object is a cuAlumnoAsistencia_GridClass; any
                 // other row type throws InvalidCastException.
                 foreach (cuAlumnoAsistencia_GridClass item in dataGridItem) {
-                    delegatoOpenFichaAlumno(item.idPersona);
+                    delegadoOpenFichaAlumno(item.idPersona);
                 }
             }
         }

@@ -53,8 +53,8 @@ namespace ERP.LANNOBEX.Forms {
                     // Rows with idCobroCargo -1 are virtual charges with no database row, so there
                     // is nothing to look up and only a warning is shown.
                     if (item.idCobroCargo != -1) {
-                        cAlumnoCobroCargo item2 = cAlumnoCobroCargo.Buscar(item.idCobroCargo);
-                        Windows.wCobroAlumno wFicha = new Windows.wCobroAlumno(ref item2);
+                        cAlumnoCobroCargo cobroCargo = cAlumnoCobroCargo.Buscar(item.idCobroCargo);
+                        Windows.wCobroAlumno wFicha = new Windows.wCobroAlumno(ref cobroCargo);
                         wFicha.Show();
                     } else {
                         MessageBox.Show("Los Cargos Virtuales no existen a nivel Base de Datos", "Atencion", MessageBoxButton.OK, MessageBoxImage.Exclamation);

@@ -31,11 +31,11 @@ namespace ERP.LANNOBEX.Forms {
             // Column 0 exists only once the search object has built the columns; moving this line
             // above that construction throws.
             ucBusqueda.gridBusqueda.Columns[0].Width = 50;
-            ucBusqueda.DelegadoSeleccion = new ERP.UserCtrl.ucBusqueda.TypeDelegadoSeleccion(delegadoRespuestaBusqueda_CobroCargo);
+            ucBusqueda.DelegadoSeleccion = new ERP.UserCtrl.ucBusqueda.TypeDelegadoSeleccion(delegadoRespuestaBusqueda_Deudor);
             ucBusqueda.DelegadoMakeSearch = new ERP.UserCtrl.ucBusqueda.TypeDelegadoMakeSearch(bBasica.makeSearch);
         }
 
-        private void delegadoRespuestaBusqueda_CobroCargo(object objeto) {
+        private void delegadoRespuestaBusqueda_Deudor(object objeto) {
             if (objeto != null) {
                 List<Object> dataGridItem = (List<Object>)objeto;
                 foreach (cuAlumnoDeudor_GridClass item in dataGridItem) {

@@ -1447,7 +1447,7 @@ namespace ERP.LANNOBEX.Clase.Maestros
         public decimal calcularMontoDeudaActual(int dias_)
         {
             decimal totalACobrar = 0;
-            decimal totalAcumulado = 0;
+            decimal deuda = 0;
 
             // This relies on _dependiente being set first, by one of the overloads that take
             // idPersona_ or by calcularTotalPendienteDeCobro. Otherwise calcularCargosVirtuales
@@ -1456,9 +1456,9 @@ namespace ERP.LANNOBEX.Clase.Maestros
 
             totalACobrar = cargos.Sum(x => x.importeDebe - x.importeHaber);
 
-            totalAcumulado = totalACobrar - this.TotalAcumulado();
+            deuda = totalACobrar - this.TotalAcumulado();
 
-            return totalAcumulado;
+            return deuda;
         }
 
         /// <summary>
@@ -1467,15 +1467,15 @@ namespace ERP.LANNOBEX.Clase.Maestros
         public decimal calcularMontoDeudaActual()
         {
             decimal totalACobrar = 0;
-            decimal totalAcumulado = 0;
+            decimal deuda = 0;
 
             List<cAlumnoCobroCargo> cargos = this.calcularCargosVirtuales();
 
             totalACobrar = cargos.Sum(x => x.importeDebe - x.importeHaber);
 
-            totalAcumulado = totalACobrar - this.TotalAcumulado();
+            deuda = totalACobrar - this.TotalAcumulado();
 
-            return totalAcumulado;
+            return deuda;
         }
 
         /// <summary>
