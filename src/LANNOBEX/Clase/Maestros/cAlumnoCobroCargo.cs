@@ -1163,77 +1163,77 @@ namespace ERP.LANNOBEX.Clase.Maestros
         /// <param name="factor">tamaño columnas</param>
 		public static void gridAdjust(ref DataGrid grid,int factor)
 		{
-			DataGridTextColumn c1;
+			DataGridTextColumn columna;
 		
-			c1 = new DataGridTextColumn();
-            c1.Header = "mandt";
+			columna = new DataGridTextColumn();
+            columna.Header = "mandt";
             // Column widths scale with factor, roughly in proportion to field lengths, for example
             // 35 for the concept and 34 for the IBAN.
-            c1.Width = factor;
-			c1.IsReadOnly = true;
-			c1.Binding = new System.Windows.Data.Binding("mandt");
-			grid.Columns.Add(c1);
+            columna.Width = factor;
+			columna.IsReadOnly = true;
+			columna.Binding = new System.Windows.Data.Binding("mandt");
+			grid.Columns.Add(columna);
 		
-			c1 = new DataGridTextColumn();
-            c1.Header = "idCobroCargo";
-			c1.Width = factor * 8;
-			c1.IsReadOnly = true;
-			c1.Binding = new System.Windows.Data.Binding("idCobroCargo");
-			grid.Columns.Add(c1);
+			columna = new DataGridTextColumn();
+            columna.Header = "idCobroCargo";
+			columna.Width = factor * 8;
+			columna.IsReadOnly = true;
+			columna.Binding = new System.Windows.Data.Binding("idCobroCargo");
+			grid.Columns.Add(columna);
 		
-			c1 = new DataGridTextColumn();
-			c1.Header = "fechaCobroCargo";
-			c1.Width = factor * 8;
-			c1.Binding = new System.Windows.Data.Binding("fechaCobroCargo");
-			grid.Columns.Add(c1);
+			columna = new DataGridTextColumn();
+			columna.Header = "fechaCobroCargo";
+			columna.Width = factor * 8;
+			columna.Binding = new System.Windows.Data.Binding("fechaCobroCargo");
+			grid.Columns.Add(columna);
 
-            c1 = new DataGridTextColumn();
-            c1.Header = "idPersona";
-            c1.Width = factor * 8;
-            c1.Binding = new System.Windows.Data.Binding("idPersona");
-            grid.Columns.Add(c1);
+            columna = new DataGridTextColumn();
+            columna.Header = "idPersona";
+            columna.Width = factor * 8;
+            columna.Binding = new System.Windows.Data.Binding("idPersona");
+            grid.Columns.Add(columna);
 
-            c1 = new DataGridTextColumn();
-            c1.Header = "idPagador";
-            c1.Width = factor * 8;
-            c1.Binding = new System.Windows.Data.Binding("idPagador");
-            grid.Columns.Add(c1);
+            columna = new DataGridTextColumn();
+            columna.Header = "idPagador";
+            columna.Width = factor * 8;
+            columna.Binding = new System.Windows.Data.Binding("idPagador");
+            grid.Columns.Add(columna);
 
-            c1 = new DataGridTextColumn();
-			c1.Header = "tipoCobroCargo";
-			c1.Width = factor;
-			c1.Binding = new System.Windows.Data.Binding("tipoCobroCargo");
-			grid.Columns.Add(c1);
+            columna = new DataGridTextColumn();
+			columna.Header = "tipoCobroCargo";
+			columna.Width = factor;
+			columna.Binding = new System.Windows.Data.Binding("tipoCobroCargo");
+			grid.Columns.Add(columna);
 		
-			c1 = new DataGridTextColumn();
-			c1.Header = "importeHaber";
-			c1.Width = factor * 9;
-			c1.Binding = new System.Windows.Data.Binding("importeHaber");
-			grid.Columns.Add(c1);
+			columna = new DataGridTextColumn();
+			columna.Header = "importeHaber";
+			columna.Width = factor * 9;
+			columna.Binding = new System.Windows.Data.Binding("importeHaber");
+			grid.Columns.Add(columna);
 		
-			c1 = new DataGridTextColumn();
-			c1.Header = "importeDebe";
-			c1.Width = factor * 9;
-			c1.Binding = new System.Windows.Data.Binding("importeDebe");
-			grid.Columns.Add(c1);
+			columna = new DataGridTextColumn();
+			columna.Header = "importeDebe";
+			columna.Width = factor * 9;
+			columna.Binding = new System.Windows.Data.Binding("importeDebe");
+			grid.Columns.Add(columna);
 		
-			c1 = new DataGridTextColumn();
-			c1.Header = "concepto";
-			c1.Width = factor * 35;
-			c1.Binding = new System.Windows.Data.Binding("concepto");
-			grid.Columns.Add(c1);
+			columna = new DataGridTextColumn();
+			columna.Header = "concepto";
+			columna.Width = factor * 35;
+			columna.Binding = new System.Windows.Data.Binding("concepto");
+			grid.Columns.Add(columna);
 		
-			c1 = new DataGridTextColumn();
-			c1.Header = "observaciones";
-			c1.Width = factor * 16;
-			c1.Binding = new System.Windows.Data.Binding("observaciones");
-			grid.Columns.Add(c1);
+			columna = new DataGridTextColumn();
+			columna.Header = "observaciones";
+			columna.Width = factor * 16;
+			columna.Binding = new System.Windows.Data.Binding("observaciones");
+			grid.Columns.Add(columna);
 		
-			c1 = new DataGridTextColumn();
-			c1.Header = "IBAN";
-			c1.Width = factor * 34;
-			c1.Binding = new System.Windows.Data.Binding("IBAN");
-			grid.Columns.Add(c1);
+			columna = new DataGridTextColumn();
+			columna.Header = "IBAN";
+			columna.Width = factor * 34;
+			columna.Binding = new System.Windows.Data.Binding("IBAN");
+			grid.Columns.Add(columna);
 
 		}
 
