@@ -1649,10 +1649,9 @@ namespace ERP.LANNOBEX.Clase.Maestros
             List<cAlumnoCobroCargo> cargosVirtuales = new List<cAlumnoCobroCargo>();
             int i = -1;
             // Same loop as the overload without days, but the threshold is dias_ rather than 30.
-            // With dias_ of 0 or less the condition always holds, because the checked date only
-            // moves further back than today once i is negative... only while i stays small; as i
-            // grows the gap shrinks and eventually goes negative, ending the loop. The current
-            // date is re-read on every pass.
+            // With dias_ of 0 or less the loop still ends: as i grows the checked date moves past
+            // today and the gap keeps shrinking until it falls below dias_. The current date is
+            // re-read on every pass.
             while ((uSistema.FechaActual().Subtract(dependiente_.fechaInicioActividad.AddMonths(i))).Days >= dias_)
             {
                 cAlumnoCobroCargo cargoAlumno = new cAlumnoCobroCargo(uSistema.coreConfig.Mandt, -1);
