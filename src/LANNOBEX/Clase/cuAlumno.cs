@@ -194,9 +194,9 @@ namespace ERP.LANNOBEX.Clase
                 lectura = comando.ExecuteReader();
                 while (lectura.Read())
                 {
-                    cuAlumno temp = cuAlumno.Buscar((long)lectura["idPersona"]);
-                    if (temp != null)
-                        retorno.Add(temp);
+                    cuAlumno dependiente = cuAlumno.Buscar((long)lectura["idPersona"]);
+                    if (dependiente != null)
+                        retorno.Add(dependiente);
                 }
                 lectura.Close();
             }
